@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine;
+using System;
+
+public class AudioClipPool : PooleableBaseBehaviour
+{
+    [SerializeField]
+    AudioClip audioClip;
+
+    protected override void InitializePool ()
+    {
+        GameObject go = new GameObject();
+        go.name = "AudioClip";
+        go.hideFlags = HideFlags.HideInHierarchy;
+
+        AudioSource audioSource = go.AddComponent<AudioSource>();
+        audioSource.clip = audioClip;
+        
+        Pool = new GameObjectPool(Container, go, true, initialSize,
+                                  null,
+                                  (item) => ItemDisable(item),
+                                  (item) => ItemActivate(item));
+    }
+    
+    public virtual List<AudioSource> GetUsedItems ()
+    {
+        return DoGetUsedItems<AudioSource>();
+    }
+    
+    public virtual AudioSource Get (bool autoPlay = true, bool returnOnComplete = true, Action returnCallback = null)
+    {
+        AudioSource clip = DoGet<AudioSource>();
+
+        if (autoPlay)
+        {
+            clip.Play();
+        }
+
+        if (returnOnComplete)
+        {
+            WaitAudioAndReturn(clip, returnCallback);
+        }
+
+        return clip;
+    }
+    
+    public virtual void Return (AudioSource item)
+    {
+        item.Stop();
+        DoReturn(item.gameObject);
+    }
+
+
+    public void WaitAudioAndReturn (AudioSource audioSource, Action callback = null)
+    {
+        StartCoroutine(DoWaitAudioAndReturn(audioSource, callback));
+    }
+
+    IEnumerator DoWaitAudioAndReturn (AudioSource audioSource, Action callback)
+    {
+        yield return new WaitForSeconds(audioSource.clip.length - audioSource.time);
+
+        Return(audioSource);
+
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares an empty class with no members or behaviour.
+/// </summary>
+public class GAIHandler
+{
+}

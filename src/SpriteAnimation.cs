@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SpriteAnimation : GraphicAnimation {
+    [SerializeField]
+	private Image target;
+
+    // Exposición a Editor
+    [SerializeField]
+    private List<Sprite> sprites;
+
+    // Datos usados para la animacion
+    private List<Sprite> list;
+
+	protected override void Awake()
+	{
+		if (!target) {
+			target = GetComponent<Image>();
+		}
+		base.Awake();
+	}
+
+	protected override bool HasTarget
+	{
+		get { return target != null; }
+	}
+
+    public override int ItemCount
+    {
+        get { return list.Count; }
+    }
+
+    public List<Sprite> Sprites {
+        get { return sprites; }
+    }
+
+    public void Play(List<Sprite> textures, bool reverse, bool reset = true, bool applyTexture = true) {
+        this.sprites = textures;
+        Play(reverse, reset, applyTexture);
+    }
+
+    protected override void Play(bool reverse, bool reset = true, bool applyTexture = true)
+    {
+        if (reverse) {
+            sprites.Reverse();
+        }
+
+        list = sprites;
+        base.Play(reverse, reset, applyTexture);
+    }
+
+    public override void Stop(bool applyTexture = true)
+    {
+        if (list == null) {
+            list = sprites;
+        }
+        base.Stop(applyTexture);
+    }
+
+    protected override void ChangeTexture(int index)
+    {
+        target.sprite = list[index];
+        if (Snap) {
+            target.SetNativeSize();
+        }
+    }
+}
