@@ -23,6 +23,8 @@ public class AppLogic : Controller<AppLogic> {
 	public event PhaseHandler OnPhaseChanged;
 	public event StateHandler OnStateChanged;
 
+	public enum PhaseID { SCENE = 1, MAIL = 2, MAP = 3 }
+
 	/// <summary>
 	/// The loader handlers in Init and the XML fetch in GetXmlData both use this password, so every
 	/// file must be encrypted with it.

@@ -145,6 +145,11 @@ public class Data
         return this.videos.FirstOrDefault(v => v.Id.Equals(id));
     }
 
+    public SceneDefinitionData GetScene(string id)
+    {
+        return this.scenes.FirstOrDefault(s => s.Id.Equals(id));
+    }
+
     /// <summary>
     /// Gets the scene.
     /// </summary>

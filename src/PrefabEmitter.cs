@@ -37,7 +37,7 @@ public class PrefabEmitter<T> : MonoBehaviour, IDisposable where T : MonoBehavio
 
     public void Dispose()
     {
-        T[] items = pool.GetUsedItems<T>();
+        T[] items = pool.GetUsedItems<T>().ToArray();
 
         foreach(T item in items)
         {

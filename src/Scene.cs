@@ -153,7 +153,7 @@ public class Scene : MonoBehaviour, IDisposable, IDragHandler
         isDraggable = false;
     }
 
-    public void Center(bool fast)
+    public void Center(bool fast = false)
     {
         rectTransform.SetAnchorMinX(0.5f);
         rectTransform.SetAnchorMaxX(0.5f);

@@ -62,7 +62,7 @@ public class SceneData
     }
 
     [XmlArray("interactiveObjects")]
-    [XmlArrayItem("character", typeof(InteractiveObjectData))]
+    [XmlArrayItem("character", typeof(InteractiveCharacterData))]
     [XmlArrayItem("object", typeof(InteractiveObjectData))]
     public List<InteractiveObjectData> InteractiveObjects
     {

@@ -45,7 +45,7 @@ public class SceneLoader : MonoBehaviour
     private void Awake() {
         // The handler fires for every scene loaded while subscribed, including loads not started
         // through this component.
-        SceneManager.sceneLoaded += (Scene scene, LoadSceneMode mode) => {
+        SceneManager.sceneLoaded += (UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode) => {
             currentLoadingLevelIndex = -1;
             currentLoadingLevelName = string.Empty;
             CallLoadLevelCompleted();

@@ -1,15 +1,8 @@
-using Logic;
-using Data;
-using Game.Util;
-using Game.Core;
-using Game.Scenes;
-using Game.Behaviours;
 
 
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using ColorSection = Data.LocaleData.ColorSection;
 
 public class UILocation : MonoBehaviour
 {

@@ -1,9 +1,3 @@
-using Logic;
-using Data;
-using Game.Util;
-using Game.Core;
-using Game.Scenes;
-using Game.Behaviours;
 
 using System;
 using System.Linq;
@@ -11,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using ColorSection = Data.LocaleData.ColorSection;
 
 public class UILocationOverview : UIBaseScreen
 {

@@ -1,15 +1,8 @@
-using Logic;
-using Data;
-using Game.Util;
-using Game.Core;
-using Game.Scenes;
-using Game.Behaviours;
 
 using System.Collections.Generic;
 
 using UnityEngine;
 
-using ColorSection = Data.LocaleData.ColorSection;
 using UnityEngine.UI;
 
 public class UILocationSelector : UIBaseScreen

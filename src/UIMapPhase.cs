@@ -1,9 +1,3 @@
-using Logic;
-using Data;
-using Game.Util;
-using Game.Core;
-using Game.Scenes;
-using Game.Behaviours;
 
 using System;
 using System.Linq;
@@ -13,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using ColorSection = Data.LocaleData.ColorSection;
 
 public class UIMapPhase : UIPhase
 {

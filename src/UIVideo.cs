@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class UIVideo : UIBaseScreen
+{
+    [SerializeField]
+    private UIVideoPlayer mediaPlayer;
+
+    public UIVideoPlayer MediaPlayer
+    {
+        get { return this.mediaPlayer; }
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+
+        // The player's own Awake may not have run yet, so the controller is taken from its object
+        var controller = this.mediaPlayer.GetComponent<VideoLoaderController>();
+
+        // A failed load raises OnVideoLoadError and then OnVideoLoaded
+        controller.OnVideoLoaded += (sender) =>
+        {
+            if (sender.IsLoaded) sender.Play();
+        };
+
+        controller.OnVideoLoadError += (sender) =>
+        {
+            Hide();
+            Controller<InterfaceManager>.GetInstance().GetScreen<UIModalDialog>("modal_dialog").Show(DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.video_error), () => { });
+        };
+
+        // Ended or skipped
+        controller.OnVideoEnded += (sender) =>
+        {
+            Hide();
+        };
+    }
+
+    /// <summary>
+    /// Shows the screen and plays the clip from the config path "videos".
+    /// </summary>
+    public void Show(VideoData data)
+    {
+        Show();
+
+        // A copy, since the controller writes the extension into the path it is given
+        var video = data.Clone();
+        video.Path = System.IO.Path.Combine(DataLoader<Config, ConfigData>.GetInstance().Path(R.Path.videos, false), data.Path);
+
+        this.mediaPlayer.VideoController.Load(VideoData.LocationType.AbsolutePathOrURL, video);
+    }
+}

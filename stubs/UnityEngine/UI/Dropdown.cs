@@ -1,0 +1,104 @@
+// Stand-in for UnityEngine.UI.Dropdown (Unity is not on this machine): a list of options and the index of
+// the chosen one, shown in the caption; choosing another invokes onValueChanged with its index.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI {
+	public class Dropdown : Selectable {
+		[Serializable]
+		public class OptionData {
+			[SerializeField]
+			string text_;
+			[SerializeField]
+			Sprite image_;
+
+			public OptionData() { }
+
+			public OptionData(string text) {
+				text_ = text;
+			}
+
+			public OptionData(string text, Sprite image) {
+				text_ = text;
+				image_ = image;
+			}
+
+			public string text {
+				get { return text_; }
+				set { text_ = value; }
+			}
+
+			public Sprite image {
+				get { return image_; }
+				set { image_ = value; }
+			}
+		}
+
+		[Serializable]
+		public class DropdownEvent : UnityEvent<int> { }
+
+		[SerializeField]
+		Text captionText_;
+		[SerializeField]
+		List<OptionData> options_ = new List<OptionData>();
+		[SerializeField]
+		int value_;
+		[SerializeField]
+		DropdownEvent onValueChanged_ = new DropdownEvent();
+
+		public Text captionText {
+			get { return captionText_; }
+			set { captionText_ = value; RefreshShownValue(); }
+		}
+
+		public List<OptionData> options {
+			get { return options_; }
+			set { options_ = value; RefreshShownValue(); }
+		}
+
+		public DropdownEvent onValueChanged {
+			get { return onValueChanged_; }
+			set { onValueChanged_ = value; }
+		}
+
+		public int value {
+			get { return value_; }
+			set {
+				int index = Mathf.Clamp(value, 0, Math.Max(0, options_.Count - 1));
+				if (index == value_)
+					return;
+				value_ = index;
+				RefreshShownValue();
+				onValueChanged_.Invoke(value_);
+			}
+		}
+
+		public void RefreshShownValue() {
+			if (captionText_ != null)
+				captionText_.text = value_ >= 0 && value_ < options_.Count ? options_[value_].text ?? "" : "";
+		}
+
+		public void AddOptions(List<OptionData> options) {
+			options_.AddRange(options);
+			RefreshShownValue();
+		}
+
+		public void AddOptions(List<string> options) {
+			foreach (string option in options)
+				options_.Add(new OptionData(option));
+			RefreshShownValue();
+		}
+
+		public void ClearOptions() {
+			options_.Clear();
+			value_ = 0;
+			RefreshShownValue();
+		}
+
+		protected override void Start() {
+			base.Start();
+			RefreshShownValue();
+		}
+	}
+}

@@ -1,0 +1,116 @@
+// Stand-in for UnityEngine.UI.InputField (Unity is not on this machine): an editable text, cut to its
+// character limit and shown in its text component; every change invokes onValueChanged, and the end of an
+// edit (deactivation, deselection) invokes onEndEdit.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI {
+	public class InputField : Selectable {
+		[Serializable]
+		public class OnChangeEvent : UnityEvent<string> { }
+
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string> { }
+
+		[SerializeField]
+		Text textComponent_;
+		[SerializeField]
+		Graphic placeholder_;
+		[SerializeField]
+		int characterLimit_;
+		[SerializeField]
+		string text_ = "";
+		[SerializeField]
+		OnChangeEvent onValueChanged_ = new OnChangeEvent();
+		[SerializeField]
+		SubmitEvent onEndEdit_ = new SubmitEvent();
+
+		bool focused;
+
+		public Text textComponent {
+			get { return textComponent_; }
+			set { textComponent_ = value; UpdateLabel(); }
+		}
+
+		public Graphic placeholder {
+			get { return placeholder_; }
+			set { placeholder_ = value; UpdateLabel(); }
+		}
+
+		public OnChangeEvent onValueChanged {
+			get { return onValueChanged_; }
+			set { onValueChanged_ = value; }
+		}
+
+		public SubmitEvent onEndEdit {
+			get { return onEndEdit_; }
+			set { onEndEdit_ = value; }
+		}
+
+		public int characterLimit {
+			get { return characterLimit_; }
+			set { characterLimit_ = Math.Max(0, value); text = text_; }
+		}
+
+		public string text {
+			get { return text_; }
+			set {
+				string input = value ?? "";
+				if (characterLimit_ > 0 && input.Length > characterLimit_)
+					input = input.Substring(0, characterLimit_);
+				if (input == text_)
+					return;
+				text_ = input;
+				UpdateLabel();
+				onValueChanged_.Invoke(text_);
+			}
+		}
+
+		public bool isFocused {
+			get { return focused; }
+		}
+
+		void UpdateLabel() {
+			if (textComponent_ != null)
+				textComponent_.text = text_;
+			if (placeholder_ != null)
+				placeholder_.enabled = string.IsNullOrEmpty(text_);
+		}
+
+		public void ActivateInputField() {
+			if (!isActiveAndEnabled || !IsInteractable())
+				return;
+			if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject != gameObject)
+				EventSystem.current.SetSelectedGameObject(gameObject);
+			focused = true;
+		}
+
+		public void DeactivateInputField() {
+			if (!focused)
+				return;
+			focused = false;
+			onEndEdit_.Invoke(text_);
+		}
+
+		public override void OnSelect(BaseEventData eventData) {
+			base.OnSelect(eventData);
+			ActivateInputField();
+		}
+
+		public override void OnDeselect(BaseEventData eventData) {
+			DeactivateInputField();
+			base.OnDeselect(eventData);
+		}
+
+		protected override void OnDisable() {
+			DeactivateInputField();
+			base.OnDisable();
+		}
+
+		protected override void Start() {
+			base.Start();
+			UpdateLabel();
+		}
+	}
+}
