@@ -46,7 +46,7 @@ public class UIDropdown : MonoBehaviour
     {
         var culture = DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture;
 
-        this.dropdown.ClearOptions();
-        this.dropdown.AddOptions(this.items.Select(i => i[culture]).ToList());
+        // Replaced as a whole, which keeps the selected index
+        this.dropdown.options = this.items.Select(i => new Dropdown.OptionData(i[culture])).ToList();
     }
 }
