@@ -182,6 +182,9 @@ public class UIHeader : UIBaseScreen
     {
         base.Start();
 
+        // The header starts once shown, after the user data has loaded
+        this.UpdateData();
+
         Controller<AppLogic>.GetInstance().OnCaseChanged += ((sender) =>
         {
             this.mainMenHeaderButtonsContainer.gameObject.SetActive(Controller<AppLogic>.GetInstance().CurrentCase == null);

@@ -46,7 +46,7 @@ public class UILocationSelector : UIBaseScreen
         // City
         thumbnail.sprite = Controller<ResourceManager>.GetInstance().GetCityStampSprite(city.Id);
         var definition = Controller<AppLogic>.GetInstance().Data.GetCity(city.Id);
-        label.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetTextAndFormat(R.Locale.map_location_welcome, definition.Name[DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture]);
+        label.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetTextAndFormat(R.Locale.map_location_welcome, (object)definition.Name[DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture]);
         
         locationPool.Clear();
         foreach (var location in city.Locations)

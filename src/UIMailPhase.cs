@@ -79,7 +79,7 @@ public class UIMailPhase : UIPhase
             Controller<AppLogic>.GetInstance().PlayWrong();
 
             Controller<InterfaceManager>.GetInstance().GetScreen<UIModalCib>("modal_cib").Show(
-                DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.case_phase_2_hint),
+                DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.email_description_02),
                 () => { },
                 null,
                 null

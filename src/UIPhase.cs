@@ -112,21 +112,24 @@ public abstract class UIPhase : UIBaseScreen
         var phase = Controller<AppLogic>.GetInstance().CurrentPhase;
         var hints = phase.Hints.Where(h => h.Conditions.Contains(HintData.ConditionType.FinishPhase)).ToList();
 
+        var caseId = Controller<AppLogic>.GetInstance().CurrentCase.Id;
+
         hints.ForEach(h => userData.UnlockHint(h.Id));
-        userData.MarkAsCompleted(Controller<AppLogic>.GetInstance().CurrentCase.Id, phase.Id);
 
         if (hints.Count == 0)
         {
+            userData.MarkAsCompleted(caseId, phase.Id);
             callback();
             return;
         }
 
-        // The action runs once the tip is closed, unless the phase was left meanwhile
+        // The phase is completed once the tip is closed; the action runs then, unless the phase was left meanwhile
         var tip = Controller<InterfaceManager>.GetInstance().GetScreen<UITip>();
         UIWindow.HideHandler onHide = null;
         onHide = (sender) =>
         {
             tip.Window.OnHide -= onHide;
+            userData.MarkAsCompleted(caseId, phase.Id);
 
             if (Window.IsVisible)
             {

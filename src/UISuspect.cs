@@ -75,7 +75,7 @@ public class UISuspect : UIBaseScreen
 
         nameCardLabel.text = data.Name[DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture];
         identifierLabel.text = data.BadgeId;
-        titleLabel.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetTextAndFormat(R.Locale.map_suspect_card_title, data.BadgeId).ToUpper();
+        titleLabel.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetTextAndFormat(R.Locale.map_suspect_card_title, (object)data.BadgeId).ToUpper();
         nameLabel.text = data.Name[DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture];
         descriptionLabel.text = data.Description[DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture]; 
         genderLabel.text = AppLogic.GetInstance().Data.GetGender((int) data.GetSetting("gender"))[DataLoader<LocaleManager, LocaleData>.GetInstance().CurrentCulture];

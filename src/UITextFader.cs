@@ -47,7 +47,7 @@ public class UITextFader
 					else return;
 				}
 
-				sequence.Goto(fromTime);
+				sequence.Goto(fromTime, true);
 			}
 		}
 	}

@@ -17,12 +17,6 @@ public class UIVideo : UIBaseScreen
         // The player's own Awake may not have run yet, so the controller is taken from its object
         var controller = this.mediaPlayer.GetComponent<VideoLoaderController>();
 
-        // A failed load raises OnVideoLoadError and then OnVideoLoaded
-        controller.OnVideoLoaded += (sender) =>
-        {
-            if (sender.IsLoaded) sender.Play();
-        };
-
         controller.OnVideoLoadError += (sender) =>
         {
             Hide();
@@ -43,10 +37,20 @@ public class UIVideo : UIBaseScreen
     {
         Show();
 
+        // Last of the handlers, so that it plays after the player has shown the loaded state
+        this.mediaPlayer.VideoController.OnVideoLoaded -= OnVideoLoaded;
+        this.mediaPlayer.VideoController.OnVideoLoaded += OnVideoLoaded;
+
         // A copy, since the controller writes the extension into the path it is given
         var video = data.Clone();
         video.Path = System.IO.Path.Combine(DataLoader<Config, ConfigData>.GetInstance().Path(R.Path.videos, false), data.Path);
 
         this.mediaPlayer.VideoController.Load(VideoData.LocationType.AbsolutePathOrURL, video);
+    }
+
+    private void OnVideoLoaded(VideoLoaderController sender)
+    {
+        // A failed load raises OnVideoLoadError and then OnVideoLoaded
+        if (sender.IsLoaded) sender.Play();
     }
 }

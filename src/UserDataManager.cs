@@ -814,8 +814,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	}
 
 	/// <summary>
-	/// Neither this nor UpdateRemainingTime calls Notify, so the new time is written only when a
-	/// later change saves.
+	/// This does not call Notify, so the new time is written only when a later change saves.
 	/// </summary>
 	public void ResetRemainingTime(int value)
 	{
@@ -829,6 +828,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	public void UpdateRemainingTime(int value)
 	{
 		UserCaseData.PhaseThree.RemainingTime -= value;
+		Notify();
 	}
 
 	public void AddLocation(CityData cityData, LocationData locationData)

@@ -1,6 +1,6 @@
 // The stand-in's own player (no Unity API; Unity is not on this machine): the typed-command half. It
 // answers `screen` (what shows), works the UI through ExecuteEvents as the event system does (`click`,
-// `drag`, `type`, `set`), presses keys (`key`), runs frames (`wait`) and ends (`quit`). Every command but
+// `hold`, `drag`, `type`, `set`), presses keys (`key`), runs frames (`wait`) and ends (`quit`). Every command but
 // screen, wait and quit, when it succeeds, then runs one second of frames. The frame loop half is Player.cs.
 using System;
 using System.Collections.Generic;
@@ -62,8 +62,11 @@ namespace UnityEngine {
 				case "key":
 					answer = PlayerCommands.Key(rest);
 					break;
+				case "hold":
+					answer = PlayerCommands.Hold(rest);
+					break;
 				default:
-					return "error: unknown command \"" + verb + "\" (screen, click, drag, type, set, key, wait, quit)";
+					return "error: unknown command \"" + verb + "\" (screen, click, hold, drag, type, set, key, wait, quit)";
 			}
 			if (answer.Length == 0)
 				RunSeconds(1f);
@@ -82,8 +85,17 @@ namespace UnityEngine {
 			return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
 		}
 
+		// The name with "#n", its place among the active siblings so named (e.g. the second shown item of a pool).
+		static string Numbered(Transform t) {
+			int n = 1;
+			for (int i = 0; t.parent != null && i < t.GetSiblingIndex(); i++)
+				if (t.parent.GetChild(i).gameObject.name == t.gameObject.name && t.parent.GetChild(i).gameObject.activeSelf)
+					n++;
+			return t.gameObject.name + "#" + n;
+		}
+
 		static void Match(Transform t, string[] names, int index, List<GameObject> found) {
-			if (t.gameObject.name != names[index])
+			if (t.gameObject.name != names[index] && Numbered(t) != names[index])
 				return;
 			if (index == names.Length - 1) {
 				found.Add(t.gameObject);
@@ -93,7 +105,8 @@ namespace UnityEngine {
 				Match(t.GetChild(i), names, index + 1, found);
 		}
 
-		// The object at the path: the first active one of that path, or else the first inactive one.
+		// The object at the path: the first active one of that path, or else the first inactive one; a name with
+		// "#n" picks the n-th of the active siblings so named.
 		static GameObject Find(string path) {
 			string[] names = path.Trim().Split('/');
 			var found = new List<GameObject>();
@@ -221,6 +234,27 @@ namespace UnityEngine {
 			PointerEventData data = NewPointer(target);
 			Hover(target, data);
 			Press(target, data);
+			Release(target, data);
+			return "";
+		}
+
+		// hold PATH SECONDS: press on the object, keep the pointer down for that many seconds of frames, release.
+		internal static string Hold(string text) {
+			int space = text.LastIndexOf(' ');
+			float seconds;
+			if (space < 0 || !float.TryParse(text.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
+				return "error: hold needs PATH SECONDS";
+			string path = text.Substring(0, space).Trim();
+			GameObject target;
+			string error = Reach(path, out target);
+			if (error.Length > 0)
+				return error;
+			if (ExecuteEvents.GetEventHandler<IPointerDownHandler>(target) == null)
+				return "error: nothing at " + path + " takes a press";
+			PointerEventData data = NewPointer(target);
+			Hover(target, data);
+			Press(target, data);
+			Player.RunSeconds(seconds);
 			Release(target, data);
 			return "";
 		}

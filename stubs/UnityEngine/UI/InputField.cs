@@ -27,6 +27,8 @@ namespace UnityEngine.UI {
 		SubmitEvent onEndEdit_ = new SubmitEvent();
 
 		bool focused;
+		// The engine takes the focus in the LateUpdate after ActivateInputField: isFocused shows it from the next frame.
+		int focusFrame;
 
 		public Text textComponent {
 			get { return textComponent_; }
@@ -68,7 +70,7 @@ namespace UnityEngine.UI {
 		}
 
 		public bool isFocused {
-			get { return focused; }
+			get { return focused && Time.frameCount > focusFrame; }
 		}
 
 		void UpdateLabel() {
@@ -83,6 +85,8 @@ namespace UnityEngine.UI {
 				return;
 			if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject != gameObject)
 				EventSystem.current.SetSelectedGameObject(gameObject);
+			if (!focused)
+				focusFrame = Time.frameCount;
 			focused = true;
 		}
 
