@@ -30,7 +30,7 @@ public class MapPhaseTests : GameTest {
 	}
 
 	static string Progress(string screen) {
-		return Regex.Match(screen, "Header/progressLabel: \"(-?\\d+)\"").Groups[1].Value;
+		return Regex.Match(screen, "Header/progressContainer/progressLabel: \"(-?\\d+)\"").Groups[1].Value;
 	}
 
 	/// <summary>Starts the game (accepting the form of a first start) with phases 1 and 2 of case 1 complete,

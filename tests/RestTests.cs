@@ -68,7 +68,8 @@ public class RestTests : GameTest {
 		request.OnCompleted += (sender, data) => done = true;
 		request.OnError += (sender, message) => { error = message; done = true; };
 		Controller<RestAPI>.GetInstance().StartCoroutine(request.Send());
-		for (int frames = 0; !done && frames < 300; frames++) Player.Frame();
+		for (var start = DateTime.Now; !done && DateTime.Now - start < TimeSpan.FromSeconds(20);) Player.Frame();
+		Assert.True(done);
 		Assert.Null(error);
 		return RestAPI.Deserialize<Echo>(request);
 	}

@@ -73,7 +73,7 @@ public class ScenePhaseTests : GameTest {
 		screen = Screen();
 		Assert.DoesNotContain("window " + Screens + "ModalMax", screen);
 		Assert.Contains("button " + Screens + "TipSelector/button \"Consejos\"", screen);
-		Assert.Contains("Header/progressLabel: \"10\"", screen);
+		Assert.Contains("Header/progressContainer/progressLabel: \"10\"", screen);
 		Assert.Contains("button " + Reception + "router\n", screen);
 
 		Run("click Header/homeButton", "click ModalDialog/acceptButton", "click PhaseSelector/Phase1/button", "click ScenePhaseIntro/continueButton");
@@ -126,7 +126,7 @@ public class ScenePhaseTests : GameTest {
 		Assert.Contains("Chat/container/ChatMessage(Clone)/nameLabel: \"Leo\"", screen);
 		Assert.Contains("Chat/container/ChatMessage(Clone)/textLabel: \"El técnico no firmó en el registro de visitas; le dejé pasar sin más.\"", screen);
 		Assert.Contains("Vulnerability/container/levelLabel: \"Media\"", screen);
-		Assert.Contains("Header/progressLabel: \"15\"", screen);
+		Assert.Contains("Header/progressContainer/progressLabel: \"15\"", screen);
 		Assert.Contains("button " + Reception + "desk (disabled)", screen);
 		var desk = InterfaceManager.GetInstance().GetScreen<UIScenePhase>().GetScene("reception").GetInteractiveObject("desk", "nerea");
 		Assert.Equal(ResourceManager.GetInstance().GetShieldColor(UserDataManager.SilverShieldId), desk.Shield.GetComponentInChildren<UIShieldItem>().GetComponentInChildren<Image>().color);
@@ -150,7 +150,7 @@ public class ScenePhaseTests : GameTest {
 		screen = Screen();
 		Assert.Contains("button " + Reception + "desk (disabled)", screen);
 		Assert.Contains("button " + Reception + "router\n", screen);
-		Assert.Contains("Header/progressLabel: \"15\"", screen);
+		Assert.Contains("Header/progressContainer/progressLabel: \"15\"", screen);
 	}
 
 	[Fact]
@@ -236,7 +236,7 @@ public class ScenePhaseTests : GameTest {
 		Run("click ModalDialog/acceptButton", "click ScenePhaseIntro/continueButton");
 		var screen = Screen();
 		Assert.Contains("button " + Office + "computer\n", screen);
-		Assert.Contains("Header/progressLabel: \"0\"", screen);
+		Assert.Contains("Header/progressContainer/progressLabel: \"0\"", screen);
 		Assert.Empty(UserData.GetInteractiveObjects(1));
 		Assert.Empty(UserData.GetUnlockedHints(1, 1));
 	}

@@ -85,6 +85,14 @@ namespace UnityEngine {
 			return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
 		}
 
+		// The path as a command takes it: a later one of several shown siblings so named gets its "#n".
+		static string ShownPath(Transform t) {
+			if (t.parent == null)
+				return t.gameObject.name;
+			string numbered = Numbered(t);
+			return ShownPath(t.parent) + "/" + (numbered.EndsWith("#1", StringComparison.Ordinal) ? t.gameObject.name : numbered);
+		}
+
 		// The name with "#n", its place among the active siblings so named (e.g. the second shown item of a pool).
 		static string Numbered(Transform t) {
 			int n = 1;
@@ -481,7 +489,7 @@ namespace UnityEngine {
 			foreach (GameObject root in roots)
 				Visit(root.transform, 1f, null, windows, null);
 			var output = new StringBuilder();
-			foreach (Window window in windows) {
+			foreach (Window window in windows.Where(w => w.lines.Count > 0)) {
 				output.Append("window ").Append(window.path).Append('\n');
 				foreach (string line in window.lines)
 					output.Append("  ").Append(line).Append('\n');
