@@ -11,12 +11,12 @@ using System.Xml.Serialization;
 public class SuspectsData : CharactersBaseData<SuspectData>
 {
     #region Constants
-    public const string GenderId = "gender";
-    public const string EyeColorId = "eye_color";
-    public const string HairColorId = "hair_color";
-    public const string HairTypeId = "hair_type";
-    public const string SkinTypeId = "skin_type";
-    public const string AccessoryId = "accessory";
+    private const string GenderId = "gender";
+    private const string EyeColorId = "eye_color";
+    private const string HairColorId = "hair_color";
+    private const string HairTypeId = "hair_type";
+    private const string SkinTypeId = "skin_type";
+    private const string AccessoryId = "accessory";
     #endregion
 
     #region Fields

@@ -17,7 +17,6 @@ public class UICaseItem : UILoadableItem<CaseData>
     {
         button.onClick.AddListener(() =>
         {
-            // The header hides the case selector when the case changes
             Controller<AppLogic>.GetInstance().SetCase(Data);
             Controller<InterfaceManager>.GetInstance().GetScreen<UICaseSelector>().Hide();
             Controller<InterfaceManager>.GetInstance().GetScreen<UIPhaseSelector>().Show();

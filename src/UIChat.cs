@@ -21,7 +21,6 @@ public class UIChat : UIBaseScreen, IDragHandler
 
     public bool CanClose
     {
-        get { return canClose; }
         set { canClose = value; }
     }
 

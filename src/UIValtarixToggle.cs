@@ -51,11 +51,6 @@ public class UIValtarixToggle : MonoBehaviour
             this.SetState(this.IsOn);
             this.initialized = true;
         });
-        // The on/off label follows the language too
-        DataLoader<LocaleManager, LocaleData>.GetInstance().OnCultureChanged += ((sender, culture) =>
-        {
-            if (this.initialized) this.SetState(this.IsOn);
-        });
     }
 
     private void SetState(bool enabled)

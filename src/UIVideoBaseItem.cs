@@ -45,7 +45,6 @@ public class UIVideoBaseItem : MonoBehaviour
 
 	public bool IsVisible
 	{
-		get { return this.isVisible; }
 		set
 		{
 			this.isVisible = value;

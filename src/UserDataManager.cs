@@ -814,7 +814,8 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	}
 
 	/// <summary>
-	/// This does not call Notify, so the new time is written only when a later change saves.
+	/// Neither this nor UpdateRemainingTime calls Notify, so the new time is written only when a
+	/// later change saves.
 	/// </summary>
 	public void ResetRemainingTime(int value)
 	{
@@ -828,7 +829,6 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	public void UpdateRemainingTime(int value)
 	{
 		UserCaseData.PhaseThree.RemainingTime -= value;
-		Notify();
 	}
 
 	public void AddLocation(CityData cityData, LocationData locationData)

@@ -38,7 +38,7 @@ public class MailPhaseTests : GameTest {
 
 	/// <summary>The measures' toggles as shown, "on" or "off" each.</summary>
 	static string Toggles(string screen) {
-		return string.Join(" ", Regex.Matches(screen, @"Measurement\(Clone\): (on|off)").Cast<Match>().Select(m => m.Groups[1].Value));
+		return string.Join(" ", Regex.Matches(screen, @"Measurement\(Clone\)(?:#\d+)?: (on|off)").Cast<Match>().Select(m => m.Groups[1].Value));
 	}
 
 	/// <summary>An effect's source; its time is above zero once played (a short effect has ended when a command returns).</summary>
@@ -72,8 +72,8 @@ public class MailPhaseTests : GameTest {
 		Assert.Contains("Email/email_to_value: \"victim@example.org\"", screen);
 		Assert.Contains("Email/email_subject_value: \"How to protect yourself\"", screen);
 		Assert.Contains("Email/email_content_value: \"Hello. Having looked at what happened, we recommend that you:\"", screen);
-		Assert.Contains("Measurement(Clone): off \"Turn on two-step verification.\"", screen);
-		Assert.Contains("Measurement(Clone): off \"Change the desktop wallpaper.\"", screen);
+		Assert.Contains("Measurement(Clone)#2: off \"Turn on two-step verification.\"", screen);
+		Assert.Contains("Measurement(Clone)#6: off \"Change the desktop wallpaper.\"", screen);
 		Assert.Equal("off off off off off off", Toggles(screen));
 		Assert.Contains("checkButton \"Check\"", screen);
 		var background = Player.Roots.First().GetComponentsInChildren<Image>(true).First(i => i.name == "background" && i.GetComponentInParent<UIMailPhase>());

@@ -62,7 +62,7 @@ public class MapPhaseTests : GameTest {
 	}
 
 	static string[] Names(string screen) {
-		return Regex.Matches(screen, "SuspectItem\\(Clone\\)/nameLabel: \"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+		return Regex.Matches(screen, "SuspectItem\\(Clone\\)(?:#\\d+)?/nameLabel: \"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
 	}
 
 	static string Report(int row, int item) {
@@ -110,7 +110,7 @@ public class MapPhaseTests : GameTest {
 		Begin();
 		var screen = OpenMap();
 		Assert.Contains("Location(Clone)/label: \"Estación de tren\"", screen);
-		Assert.Contains("Location(Clone)/label: \"Cibercafé\"", screen);
+		Assert.Contains("Location(Clone)#2/label: \"Cibercafé\"", screen);
 
 		screen = Visit(1);
 		Assert.Equal("11h", Timer(screen));
@@ -144,7 +144,7 @@ public class MapPhaseTests : GameTest {
 		OpenMap();
 		var screen = Do("click " + S + "MapPhase/Buttons/Travel");
 		Assert.Contains(Marker + "/label: \"Valencia\"\n  text   " + Marker + "/travelTimeLabel: \"3 h\"", screen);
-		Assert.Contains(Marker + "/label: \"Sevilla\"\n  text   " + Marker + "/travelTimeLabel: \"4 h\"", screen);
+		Assert.Contains(Marker + "#2/label: \"Sevilla\"\n  text   " + Marker + "#2/travelTimeLabel: \"4 h\"", screen);
 
 		screen = Travel(2);
 		Assert.Equal("8h", Timer(screen));

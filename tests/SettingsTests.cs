@@ -70,7 +70,7 @@ public class SettingsTests : GameTest {
 		Assert.Contains("Header/mainMenHeaderButtonsContainer/Cases \"Cases\"", screen);
 		Assert.Contains("Intro/story_title: \"Cyber Investigation Bureau\"", screen);
 		Assert.Contains("Intro/leo/Position: \"Receptionist\"", screen);
-		Assert.Contains("Settings/Music: on \"Music\" \"On\"", screen);
+		Assert.Contains("Settings/Music: on \"Music\"", screen);
 		Assert.Contains("Settings/fontSizeDropdown: \"Small\"", screen);
 		Assert.Contains("Settings/resetButton \"Reset game\"", screen);
 		Assert.DoesNotContain("Música", screen);

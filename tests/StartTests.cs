@@ -123,7 +123,7 @@ public class StartTests : GameTest {
 		Do("click " + Screens + "Intro/playButton");
 		var screen = Player.Execute("screen");
 		Assert.Contains("CaseItem(Clone)/titleLabel: \"Caso 1\"", screen);
-		Assert.Contains("CaseItem(Clone)/nameLabel: \"El premio que no existía\"", screen);
+		Assert.Contains("CaseItem(Clone)#2/nameLabel: \"El premio que no existía\"", screen);
 		Do("click " + Screens + "CaseSelector/CasePool/container/CaseItem(Clone)#1/button");
 		screen = Player.Execute("screen");
 		Assert.Contains("PhaseSelector/mainTitle: \"Caso 1\"", screen);

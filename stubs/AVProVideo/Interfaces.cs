@@ -10,25 +10,17 @@ namespace RenderHeads.Media.AVProVideo {
 		void Seek(float timeMs);
 		float GetCurrentTimeMs();
 		bool IsPlaying();
-		bool IsPaused();
-		bool IsFinished();
 		bool IsSeeking();
 		bool IsBuffering();
-		bool CanPlay();
 		bool IsLooping();
 		void SetLooping(bool looping);
 		void SetVolume(float volume);
 		float GetVolume();
-		void MuteAudio(bool mute);
-		bool IsMuted();
-		ErrorCode GetLastError();
 	}
 
 	public interface IMediaInfo {
 		float GetDurationMs();
 		int GetVideoWidth();
 		int GetVideoHeight();
-		bool HasVideo();
-		bool HasAudio();
 	}
 }

@@ -18,7 +18,6 @@ namespace RenderHeads.Media.AVProVideo {
 		public bool m_AutoStart = true;
 		public bool m_Loop;
 		public float m_Volume = 1f;
-		public bool m_Muted;
 		[SerializeField]
 		private MediaPlayerEvent m_events;
 
@@ -98,7 +97,6 @@ namespace RenderHeads.Media.AVProVideo {
 			private bool playRequested;
 			private bool startedPending;
 			private bool playing;
-			private bool paused;
 			private bool finished;
 			private bool seeking;
 			private double timeMs;
@@ -132,7 +130,7 @@ namespace RenderHeads.Media.AVProVideo {
 				opened = false;
 				header = null;
 				error = ErrorCode.None;
-				errorPending = ready = playRequested = startedPending = playing = paused = finished = seeking = false;
+				errorPending = ready = playRequested = startedPending = playing = finished = seeking = false;
 				timeMs = 0;
 				return was;
 			}
@@ -188,7 +186,6 @@ namespace RenderHeads.Media.AVProVideo {
 					finished = false;
 				}
 				playing = true;
-				paused = false;
 				startedPending = true;
 			}
 
@@ -196,12 +193,11 @@ namespace RenderHeads.Media.AVProVideo {
 				playRequested = false;
 				if (!playing) return;
 				playing = false;
-				paused = true;
 				startedPending = false;
 			}
 
 			public void Stop() {
-				playRequested = playing = paused = startedPending = false;
+				playRequested = playing = startedPending = false;
 			}
 
 			public void Rewind() {
@@ -223,14 +219,6 @@ namespace RenderHeads.Media.AVProVideo {
 				return playing;
 			}
 
-			public bool IsPaused() {
-				return paused;
-			}
-
-			public bool IsFinished() {
-				return finished;
-			}
-
 			public bool IsSeeking() {
 				return seeking;
 			}
@@ -238,10 +226,6 @@ namespace RenderHeads.Media.AVProVideo {
 			// Waiting for an opened clip to become ready before it can play.
 			public bool IsBuffering() {
 				return playRequested && header != null && !ready;
-			}
-
-			public bool CanPlay() {
-				return ready;
 			}
 
 			public bool IsLooping() {
@@ -260,18 +244,6 @@ namespace RenderHeads.Media.AVProVideo {
 				return player.m_Volume;
 			}
 
-			public void MuteAudio(bool mute) {
-				player.m_Muted = mute;
-			}
-
-			public bool IsMuted() {
-				return player.m_Muted;
-			}
-
-			public ErrorCode GetLastError() {
-				return error;
-			}
-
 			public float GetDurationMs() {
 				return header != null ? (float)header.DurationMs : 0f;
 			}
@@ -282,14 +254,6 @@ namespace RenderHeads.Media.AVProVideo {
 
 			public int GetVideoHeight() {
 				return header != null ? header.Height : 0;
-			}
-
-			public bool HasVideo() {
-				return header != null && header.HasVideo;
-			}
-
-			public bool HasAudio() {
-				return header != null && header.HasAudio;
 			}
 		}
 	}

@@ -11,7 +11,6 @@ namespace RenderHeads.Media.AVProVideo {
 		internal int Width;
 		internal int Height;
 		internal bool HasVideo;
-		internal bool HasAudio;
 
 		// Reads the header of the file; throws InvalidDataException when it has no movie header.
 		internal static Mp4Header Read(string path) {
@@ -100,8 +99,6 @@ namespace RenderHeads.Media.AVProVideo {
 				HasVideo = true;
 				Width = width;
 				Height = height;
-			} else if (handler == "soun") {
-				HasAudio = true;
 			}
 		}
 

@@ -42,7 +42,6 @@ namespace DG.Tweening {
 			if (updater == null) {
 				GameObject go = new GameObject("[DOTween]");
 				go.hideFlags = HideFlags.HideInHierarchy;
-				Object.DontDestroyOnLoad(go);
 				updater = go.AddComponent<DOTweenComponent>();
 			}
 		}

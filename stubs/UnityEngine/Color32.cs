@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Color32 (Unity is not on this machine): an RGBA colour of bytes, convertible to and from Color.
+// Stand-in for UnityEngine.Color32 (Unity is not on this machine): an RGBA colour of bytes, convertible to Color.
 namespace UnityEngine {
 	public struct Color32 {
 		public byte r;
@@ -15,14 +15,6 @@ namespace UnityEngine {
 
 		public static implicit operator Color(Color32 c) {
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		}
-
-		public static implicit operator Color32(Color c) {
-			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		static byte ToByte(float f) {
-			return (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255f);
 		}
 
 		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }

@@ -44,9 +44,5 @@ namespace UnityEngine {
 		public T GetComponentInParent<T>() {
 			return gameObjectValue.GetComponentInParent<T>(false);
 		}
-
-		public T GetComponentInParent<T>(bool includeInactive) {
-			return gameObjectValue.GetComponentInParent<T>(includeInactive);
-		}
 	}
 }

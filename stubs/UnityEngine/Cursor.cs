@@ -1,8 +1,7 @@
 // Stand-in for UnityEngine.Cursor and CursorMode (Unity is not on this machine): SetCursor records the cursor image,
-// its hot spot and mode, which the stand-in's player can show.
+// its hot spot and mode; the stand-in draws no pointer, so nothing shows them.
 namespace UnityEngine {
 	public enum CursorMode {
-		Auto = 0,
 		ForceSoftware = 1,
 	}
 

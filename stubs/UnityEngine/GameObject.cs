@@ -8,7 +8,6 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
-		internal bool dontDestroyOnLoad;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -22,10 +21,6 @@ namespace UnityEngine {
 
 		public Transform transform {
 			get { return (Transform)components[0]; }
-		}
-
-		public GameObject gameObject {
-			get { return this; }
 		}
 
 		public int layer { get; set; }
@@ -111,10 +106,6 @@ namespace UnityEngine {
 			List<T> found = new List<T>();
 			CollectInChildren(this, includeInactive, found, false);
 			return found.ToArray();
-		}
-
-		public T GetComponentInParent<T>() {
-			return GetComponentInParent<T>(false);
 		}
 
 		public T GetComponentInParent<T>(bool includeInactive) {

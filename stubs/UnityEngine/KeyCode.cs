@@ -2,7 +2,6 @@
 // (the digit rows are reached by number: Alpha0 is 48, Keypad0 is 256).
 namespace UnityEngine {
 	public enum KeyCode {
-		None = 0,
 		Tab = 9,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,

@@ -4,7 +4,6 @@ using System;
 namespace UnityEngine {
 	public static class Mathf {
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 
 		// Equal within a small tolerance relative to the larger value.
 		public static bool Approximately(float a, float b) {

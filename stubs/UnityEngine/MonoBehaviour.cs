@@ -28,10 +28,6 @@ namespace UnityEngine {
 			Player.StopCoroutines(this, c => c == routine);
 		}
 
-		public void StopCoroutine(IEnumerator routine) {
-			Player.StopCoroutines(this, c => c.routine == routine);
-		}
-
 		/// <summary>Stops the coroutines of this behaviour that were started by that method name.</summary>
 		public void StopCoroutine(string methodName) {
 			Player.StopCoroutines(this, c => c.methodName == methodName);

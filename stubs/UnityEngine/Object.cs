@@ -53,45 +53,13 @@ namespace UnityEngine {
 			return name + " (" + GetType().FullName + ")";
 		}
 
-		public static Object Instantiate(Object original) {
-			return ObjectCopier.Copy(original, null, false);
-		}
-
-		public static Object Instantiate(Object original, Transform parent) {
-			return ObjectCopier.Copy(original, parent, false);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) {
-			return ObjectCopier.Copy(original, parent, worldPositionStays);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object {
-			return (T)ObjectCopier.Copy(original, null, false);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object {
-			return (T)ObjectCopier.Copy(original, parent, false);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object {
-			return (T)ObjectCopier.Copy(original, parent, worldPositionStays);
+			return (T)ObjectCopier.Copy(original);
 		}
 
 		/// <summary>Destroys the object at the end of the current frame.</summary>
 		public static void Destroy(Object obj) {
 			Player.ScheduleDestroy(obj);
-		}
-
-		public static void DestroyImmediate(Object obj) {
-			Player.DestroyNow(obj);
-		}
-
-		/// <summary>Marks the root GameObject of the target so that unloading scenes keeps it.</summary>
-		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject;
-			Component component = target as Component;
-			if (component != null) go = component.gameObject;
-			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
 		}
 
 		/// <summary>The first component of that type on a GameObject that is active in the hierarchy.</summary>

@@ -18,7 +18,7 @@ namespace UnityEngine {
 		const BindingFlags DeclaredMembers = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		const int MaxDepth = 10;
 
-		internal static Object Copy(Object original, Transform parent, bool worldPositionStays) {
+		internal static Object Copy(Object original) {
 			GameObject sourceRoot = original as GameObject;
 			Component sourceComponent = original as Component;
 			if (sourceComponent != null) sourceRoot = sourceComponent.gameObject;
@@ -34,14 +34,6 @@ namespace UnityEngine {
 			copyRoot.name = sourceRoot.name + "(Clone)";
 			foreach (Component source in sources) CopyFields(source, map[source], map, 0);
 
-			if ((object)parent != null) {
-				if (worldPositionStays) {
-					copyRoot.transform.position = sourceRoot.transform.position;
-					copyRoot.transform.rotation = sourceRoot.transform.rotation;
-					copyRoot.transform.localScale = sourceRoot.transform.lossyScale;
-				}
-				copyRoot.transform.SetParent(parent, worldPositionStays);
-			}
 			copyRoot.activeSelfValue = sourceRoot.activeSelfValue;
 			Player.ActiveChanged(copyRoot, false);
 			return map[original];

@@ -190,7 +190,6 @@ namespace UnityEngine {
 			foreach (GameObject left in before.Where(o => !after.Contains(o)))
 				ExecuteEvents.Execute(left, data, ExecuteEvents.pointerExitHandler);
 			hovered = target;
-			data.pointerEnter = target;
 			foreach (GameObject entered in after.Where(o => !before.Contains(o)))
 				ExecuteEvents.Execute(entered, data, ExecuteEvents.pointerEnterHandler);
 		}
@@ -208,9 +207,6 @@ namespace UnityEngine {
 			if (pressed == null)
 				pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
 			data.pointerPress = pressed;
-			data.rawPointerPress = target;
-			data.clickCount = 1;
-			data.clickTime = Time.unscaledTime;
 			data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(target);
 			if (data.pointerDrag != null)
 				ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.initializePotentialDrag);
@@ -225,7 +221,6 @@ namespace UnityEngine {
 				ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
 			data.eligibleForClick = false;
 			data.pointerPress = null;
-			data.rawPointerPress = null;
 			if (data.pointerDrag != null && data.dragging)
 				ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
 			data.dragging = false;
@@ -440,7 +435,7 @@ namespace UnityEngine {
 					alpha *= group.alpha;
 			if (alpha <= 0f)
 				return;
-			string path = PathOf(t);
+			string path = ShownPath(t);
 			if (HasWindow(o)) {
 				window = new Window { path = path };
 				windows.Add(window);
@@ -498,7 +493,7 @@ namespace UnityEngine {
 				foreach (Transform t in AllTransforms(root.transform)) {
 					foreach (AudioSource source in t.GetComponents<AudioSource>()) {
 						if (source.isPlaying)
-							output.Append("sound ").Append(source.clip.name).Append(" volume ").Append(Number(source.volume)).Append(source.mute ? " muted" : "").Append('\n');
+							output.Append("sound ").Append(source.clip.name).Append(" volume ").Append(Number(source.volume)).Append('\n');
 					}
 				}
 			}

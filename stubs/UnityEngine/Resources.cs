@@ -48,7 +48,7 @@ namespace UnityEngine {
 					texture.name = name;
 					asset = texture;
 					if (type == typeof(Sprite))
-						asset = new Sprite(texture, new Rect(0f, 0f, texture.width, texture.height)) { name = name };
+						asset = new Sprite(new Rect(0f, 0f, texture.width, texture.height)) { name = name };
 				}
 			}
 			else if (extension == ".wav" && type.IsAssignableFrom(typeof(AudioClip))) {

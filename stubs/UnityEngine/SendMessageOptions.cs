@@ -2,7 +2,6 @@
 // reports an error when no component has the method.
 namespace UnityEngine {
 	public enum SendMessageOptions {
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
+		RequireReceiver = 0
 	}
 }

@@ -2,15 +2,12 @@
 // over the whole of a PNG.
 namespace UnityEngine {
 	public sealed class Sprite : Object {
-		readonly Texture2D spriteTexture;
 		readonly Rect spriteRect;
 
-		internal Sprite(Texture2D texture, Rect rect) {
-			spriteTexture = texture;
+		internal Sprite(Rect rect) {
 			spriteRect = rect;
 		}
 
-		public Texture2D texture { get { return spriteTexture; } }
 		public Rect rect { get { return spriteRect; } }
 	}
 }

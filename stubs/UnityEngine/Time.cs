@@ -14,10 +14,6 @@ namespace UnityEngine {
 			get { return (float)unscaledTimeValue; }
 		}
 
-		public static float realtimeSinceStartup {
-			get { return (float)unscaledTimeValue; }
-		}
-
 		public static float deltaTime { get; internal set; } = Player.FrameTime;
 
 		public static float unscaledDeltaTime { get; internal set; } = Player.FrameTime;

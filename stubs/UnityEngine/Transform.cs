@@ -22,14 +22,6 @@ namespace UnityEngine {
 			set { SetParent(value, true); }
 		}
 
-		public Transform root {
-			get {
-				Transform node = this;
-				while ((object)node.parentValue != null) node = node.parentValue;
-				return node;
-			}
-		}
-
 		public int childCount {
 			get { return children.Count; }
 		}
@@ -118,7 +110,6 @@ namespace UnityEngine {
 
 		public Quaternion rotation {
 			get { return (object)parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue; }
-			set { localRotation = (object)parentValue == null ? value : Inverse(parentValue.rotation) * value; }
 		}
 
 		public Vector3 localScale {

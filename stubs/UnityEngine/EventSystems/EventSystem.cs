@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems {
 
 		public static EventSystem current {
 			get { return current_ == null ? null : current_; }
-			set { current_ = value; }
 		}
 
 		GameObject selected;

@@ -48,7 +48,6 @@ namespace UnityEngine.EventSystems {
 					entries = new List<Entry>();
 				return entries;
 			}
-			set { entries = value; }
 		}
 
 		void Execute(EventTriggerType id, BaseEventData eventData) {

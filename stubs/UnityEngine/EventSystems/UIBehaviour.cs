@@ -10,8 +10,6 @@ namespace UnityEngine.EventSystems {
 
 		protected virtual void OnDisable() { }
 
-		protected virtual void OnDestroy() { }
-
 		public virtual bool IsActive() {
 			return isActiveAndEnabled;
 		}

@@ -58,10 +58,6 @@ namespace UnityEngine.Events {
 			Add(call);
 		}
 
-		public void RemoveListener(UnityAction<T0, T1, T2> call) {
-			Remove(call);
-		}
-
 		public void Invoke(T0 arg0, T1 arg1, T2 arg2) {
 			foreach (UnityAction<T0, T1, T2> call in listeners.ToArray()) call(arg0, arg1, arg2);
 		}

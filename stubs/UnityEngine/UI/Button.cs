@@ -14,7 +14,6 @@ namespace UnityEngine.UI {
 
 		public ButtonClickedEvent onClick {
 			get { return onClick_; }
-			set { onClick_ = value; }
 		}
 
 		void Press() {

@@ -3,8 +3,7 @@
 namespace UnityEngine {
 	public enum RenderMode {
 		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2
+		ScreenSpaceCamera = 1
 	}
 
 	public sealed class Canvas : Behaviour {
@@ -27,7 +26,6 @@ namespace UnityEngine {
 
 		public float scaleFactor {
 			get { return scale; }
-			set { if (value > 0f) scale = value; }
 		}
 	}
 }

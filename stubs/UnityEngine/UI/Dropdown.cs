@@ -10,28 +10,13 @@ namespace UnityEngine.UI {
 		public class OptionData {
 			[SerializeField]
 			string text_;
-			[SerializeField]
-			Sprite image_;
-
-			public OptionData() { }
 
 			public OptionData(string text) {
 				text_ = text;
 			}
 
-			public OptionData(string text, Sprite image) {
-				text_ = text;
-				image_ = image;
-			}
-
 			public string text {
 				get { return text_; }
-				set { text_ = value; }
-			}
-
-			public Sprite image {
-				get { return image_; }
-				set { image_ = value; }
 			}
 		}
 
@@ -47,11 +32,6 @@ namespace UnityEngine.UI {
 		[SerializeField]
 		DropdownEvent onValueChanged_ = new DropdownEvent();
 
-		public Text captionText {
-			get { return captionText_; }
-			set { captionText_ = value; RefreshShownValue(); }
-		}
-
 		public List<OptionData> options {
 			get { return options_; }
 			set { options_ = value; RefreshShownValue(); }
@@ -59,7 +39,6 @@ namespace UnityEngine.UI {
 
 		public DropdownEvent onValueChanged {
 			get { return onValueChanged_; }
-			set { onValueChanged_ = value; }
 		}
 
 		public int value {
@@ -79,20 +58,9 @@ namespace UnityEngine.UI {
 				captionText_.text = value_ >= 0 && value_ < options_.Count ? options_[value_].text ?? "" : "";
 		}
 
-		public void AddOptions(List<OptionData> options) {
-			options_.AddRange(options);
-			RefreshShownValue();
-		}
-
 		public void AddOptions(List<string> options) {
 			foreach (string option in options)
 				options_.Add(new OptionData(option));
-			RefreshShownValue();
-		}
-
-		public void ClearOptions() {
-			options_.Clear();
-			value_ = 0;
 			RefreshShownValue();
 		}
 

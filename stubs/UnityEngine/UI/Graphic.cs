@@ -34,11 +34,6 @@ namespace UnityEngine.UI {
 			get { return transform as RectTransform; }
 		}
 
-		// The colour the element is drawn with, as the tint multiplies its own colour.
-		internal Color tintedColor {
-			get { return color_ * tint; }
-		}
-
 		public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) {
 			if (!useAlpha)
 				targetColor.a = tint.a;

@@ -30,29 +30,8 @@ namespace UnityEngine.UI {
 		// The engine takes the focus in the LateUpdate after ActivateInputField: isFocused shows it from the next frame.
 		int focusFrame;
 
-		public Text textComponent {
-			get { return textComponent_; }
-			set { textComponent_ = value; UpdateLabel(); }
-		}
-
-		public Graphic placeholder {
-			get { return placeholder_; }
-			set { placeholder_ = value; UpdateLabel(); }
-		}
-
 		public OnChangeEvent onValueChanged {
 			get { return onValueChanged_; }
-			set { onValueChanged_ = value; }
-		}
-
-		public SubmitEvent onEndEdit {
-			get { return onEndEdit_; }
-			set { onEndEdit_ = value; }
-		}
-
-		public int characterLimit {
-			get { return characterLimit_; }
-			set { characterLimit_ = Math.Max(0, value); text = text_; }
 		}
 
 		public string text {

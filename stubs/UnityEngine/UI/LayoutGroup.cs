@@ -11,7 +11,6 @@ namespace UnityEngine.UI {
 
 		public float spacing {
 			get { return spacing_; }
-			set { spacing_ = value; }
 		}
 
 		internal abstract bool isVertical { get; }
@@ -76,7 +75,7 @@ namespace UnityEngine.UI {
 	}
 
 	public class ContentSizeFitter : UIBehaviour {
-		public enum FitMode { Unconstrained, MinSize, PreferredSize }
+		public enum FitMode { Unconstrained, PreferredSize }
 
 		[SerializeField]
 		FitMode horizontalFit_ = FitMode.Unconstrained;

@@ -8,11 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
 	public enum CanvasUpdate {
-		Prelayout = 0,
-		Layout = 1,
-		PostLayout = 2,
-		PreRender = 3,
-		LatePreRender = 4
+		PostLayout = 2
 	}
 
 	public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler {
@@ -47,15 +43,12 @@ namespace UnityEngine.UI {
 		Vector2 previousPosition;
 		bool hasPrevious;
 
-		public RectTransform content { get { return content_; } set { content_ = value; } }
+		public RectTransform content { get { return content_; } }
 		public bool horizontal { get { return horizontal_; } set { horizontal_ = value; } }
 		public bool vertical { get { return vertical_; } set { vertical_ = value; } }
 		public bool inertia { get { return inertia_; } set { inertia_ = value; } }
-		public float decelerationRate { get { return decelerationRate_; } set { decelerationRate_ = value; } }
-		public float scrollSensitivity { get { return scrollSensitivity_; } set { scrollSensitivity_ = value; } }
-		public RectTransform viewport { get { return viewport_; } set { viewport_ = value; } }
-		public ScrollRectEvent onValueChanged { get { return onValueChanged_; } set { onValueChanged_ = value; } }
-		public Vector2 velocity { get { return velocity_; } set { velocity_ = value; } }
+		public RectTransform viewport { get { return viewport_; } }
+		public Vector2 velocity { get { return velocity_; } }
 
 		public Scrollbar horizontalScrollbar {
 			get { return horizontalScrollbar_; }

@@ -17,7 +17,6 @@ namespace UnityEngine.UI {
 
 		public ScrollEvent onValueChanged {
 			get { return onValueChanged_; }
-			set { onValueChanged_ = value; }
 		}
 
 		public float value {

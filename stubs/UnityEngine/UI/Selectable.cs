@@ -29,7 +29,7 @@ namespace UnityEngine.UI {
 	}
 
 	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler {
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public enum Transition { ColorTint }
 
 		protected enum SelectionState { Normal, Highlighted, Pressed, Disabled }
 
@@ -46,7 +46,6 @@ namespace UnityEngine.UI {
 
 		public Transition transition {
 			get { return transition_; }
-			set { transition_ = value; OnSetProperty(); }
 		}
 
 		public ColorBlock colors {
@@ -128,11 +127,6 @@ namespace UnityEngine.UI {
 				default: tint = colors_.normalColor; break;
 			}
 			targetGraphic_.CrossFadeColor(tint * colors_.colorMultiplier, instant ? 0f : colors_.fadeDuration, true, true);
-		}
-
-		public virtual void Select() {
-			if (EventSystem.current != null)
-				EventSystem.current.SetSelectedGameObject(gameObject);
 		}
 
 		public virtual void OnPointerDown(PointerEventData eventData) {

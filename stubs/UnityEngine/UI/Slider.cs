@@ -21,22 +21,6 @@ namespace UnityEngine.UI {
 
 		public SliderEvent onValueChanged {
 			get { return onValueChanged_; }
-			set { onValueChanged_ = value; }
-		}
-
-		public float minValue {
-			get { return minValue_; }
-			set { minValue_ = value; Set(value_, true); }
-		}
-
-		public float maxValue {
-			get { return maxValue_; }
-			set { maxValue_ = value; Set(value_, true); }
-		}
-
-		public bool wholeNumbers {
-			get { return wholeNumbers_; }
-			set { wholeNumbers_ = value; Set(value_, true); }
 		}
 
 		public virtual float value {
