@@ -86,7 +86,7 @@ public class MapPhaseTests : GameTest {
 			"click " + S + "MapPhase/Buttons/Travel", R.Locale.phase_3_tutorial_text_06,
 			"click " + S + "ModalDialogMap/acceptButton", R.Locale.phase_3_tutorial_text_07,
 			"click " + S + "MapPhase/Buttons/Suspects", R.Locale.phase_3_tutorial_text_08,
-			"click " + S + "Suspects/searchButton", null,
+			"click " + S + "Suspects/searchButton", R.Locale.map_suspect_accessories,
 			"click " + S + "SuspectSearch/closeButton", R.Locale.phase_3_tutorial_text_09,
 			"click " + Suspect + "/button", R.Locale.phase_3_tutorial_text_10,
 		};
@@ -115,24 +115,26 @@ public class MapPhaseTests : GameTest {
 		screen = Visit(1);
 		Assert.Equal("11h", Timer(screen));
 		Assert.Contains("LocationOverview/message/textLabel: \"En la estación vieron a un hombre con gafas cargando un portátil.\"", screen);
-		Assert.Equal("25", Progress(screen));
+		Assert.Equal("50", Progress(screen));
+		Assert.Equal(UserDataManager.SilverShieldId, User.GetShield(1, 3));
 		screen = Visit(2);
 		Assert.Equal("10h", Timer(screen));
-		Assert.Equal("25", Progress(screen));
+		Assert.Equal("50", Progress(screen));
 		Assert.DoesNotContain(T(R.Locale.map_all_cities_visited), screen);
 
 		Travel(1);
 		Visit(1);
 		screen = Visit(2);
 		Assert.Equal("5h", Timer(screen));
-		Assert.Equal("75", Progress(screen));
+		Assert.Equal("150", Progress(screen));
 		Assert.Contains(T(R.Locale.map_all_cities_visited), screen);
 		screen = Visit(1);
 		Assert.Equal("4h", Timer(screen));
-		Assert.Equal("75", Progress(screen));
+		Assert.Equal("150", Progress(screen));
 		Assert.DoesNotContain(T(R.Locale.map_all_cities_visited), screen);
 
 		screen = Do("click " + S + "Header/tipButton");
+		Assert.Contains(S + "SuspectTipsOverview/Title: \"Pistas del sospechoso\"", screen);
 		var tips = Regex.Matches(screen, "SuspectTipsOverview/.*textLabel: \"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
 		Assert.Equal(4, tips.Length);
 		Assert.Contains("La bibliotecaria recuerda su reloj plateado y su pelo castaño.", tips);
@@ -178,6 +180,8 @@ public class MapPhaseTests : GameTest {
 
 		var screen = Do("click " + Suspect + "/button");
 		Assert.DoesNotContain(S + "Suspects/", screen);
+		Assert.Contains(S + "Suspect/genderTitle: \"Sexo\"\n  text   " + S + "Suspect/genderLabel: \"Hombre\"", screen);
+		Assert.Contains("button " + S + "Suspect/reportButton \"Denunciar\"", screen);
 		foreach (var line in new[] { "titleLabel: \"FICHA A-104\"", "genderLabel: \"Hombre\"", "hairColorLabel: \"Castaño\"", "hairTypeLabel: \"Liso\"",
 			"eyeColorLabel: \"Marrones\"", "skinTypeLabel: \"Morena\"", "accessoriesLabel: \"Gafas, Reloj\"" }) {
 			Assert.Contains(S + "Suspect/" + line, screen);
@@ -252,7 +256,7 @@ public class MapPhaseTests : GameTest {
 		Begin();
 		var screen = OpenMap();
 		Assert.Equal("7h", Timer(screen));
-		Assert.Equal("25", Progress(screen));
+		Assert.Equal("50", Progress(screen));
 		screen = Do("click " + S + "Header/tipButton");
 		Assert.Equal(2, Regex.Matches(screen, "SuspectTipsOverview/.*textLabel").Count);
 	}
@@ -261,7 +265,7 @@ public class MapPhaseTests : GameTest {
 	public void TipsCostScoreOnlyWhileTheCaseScoreCanPayThenRunOut() {
 		Begin();
 		var screen = OpenMap();
-		Assert.True(Controller<AppLogic>.GetInstance().GetCase(1).GetPhaseMaximumScore(3) > 0);
+		Assert.Equal(85, Controller<AppLogic>.GetInstance().GetCase(1).GetPhaseMaximumScore(3));
 		const string Tips = S + "MapPhase/content/TipSelector/button";
 		Assert.Contains(T(R.Locale.map_cib_help_error), Do("click " + Tips));
 		Do("click " + S + "ModalCib/acceptButton", "click " + S + "Tip/closeButton");
@@ -270,7 +274,7 @@ public class MapPhaseTests : GameTest {
 		Assert.Contains(T(R.Locale.map_cib_help), Do("click " + Tips));
 		screen = Do("click " + S + "ModalCib/acceptButton");
 		Assert.Contains("El culpable es un hombre.", screen);
-		Assert.Equal("20", Progress(screen));
+		Assert.Equal("45", Progress(screen));
 		Do("click " + S + "Tip/closeButton");
 		Assert.Contains(T(R.Locale.map_cib_help_error), Do("click " + Tips));
 		Do("click " + S + "ModalCib/acceptButton", "click " + S + "Tip/closeButton");
@@ -281,7 +285,7 @@ public class MapPhaseTests : GameTest {
 		Do("click " + Tips);
 		screen = Do("click " + S + "ModalCib/acceptButton");
 		Assert.Contains("El culpable lleva gafas.", screen);
-		Assert.Equal("10", Progress(screen));
+		Assert.Equal("85", Progress(screen));
 		Do("click " + S + "Tip/closeButton");
 		Assert.Contains(T(R.Locale.map_cib_help_none), Do("click " + Tips));
 	}
