@@ -60,6 +60,7 @@ public class UIPhaseSelector : UIBaseScreen
 
         for (int i = 0; i < buttons.Length; i++) {
             buttons[i].IsEnabled = (i == 0) ? true : DataLoader<UserDataManager, UserData>.GetInstance().IsCompleted(data.Id, buttons[i].Id - 1);
+            buttons[i].IsCompleted = DataLoader<UserDataManager, UserData>.GetInstance().IsCompleted(data.Id, buttons[i].Id);
         }
     }
 }

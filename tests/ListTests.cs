@@ -107,6 +107,23 @@ public class ListTests : GameTest {
 	}
 
 	[Fact]
+	public void BetterScrollRect_ASlowDragScrollsOnThroughTheRows() {
+		FilteredListAdapter<Row> adapter;
+		BetterScrollRectCursorManager cursors;
+		BetterScrollRect scroll = Scroll(out adapter, out cursors);
+		var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+		scroll.OnBeginDrag(data);
+		for (int y = 2, first = 0; y <= 200; y += 2, first = Shown(adapter)[0]) {
+			data.position = new Vector2(0, y);
+			scroll.OnDrag(data);
+			Player.Frame();
+			Assert.True(Shown(adapter)[0] >= first, "the rows stepped back at " + y);
+		}
+		scroll.OnEndDrag(data);
+		Assert.Equal(new[] { 5, 6, 7, 8, 9 }, Shown(adapter));
+	}
+
+	[Fact]
 	public void ScrollCursorItem_DraggedOutOfTheListDropsItsData() {
 		FilteredListAdapter<Row> adapter;
 		BetterScrollRectCursorManager cursors;

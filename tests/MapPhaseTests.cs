@@ -145,8 +145,8 @@ public class MapPhaseTests : GameTest {
 		Begin();
 		OpenMap();
 		var screen = Do("click " + S + "MapPhase/Buttons/Travel");
-		Assert.Contains(Marker + "/label: \"Valencia\"\n  text   " + Marker + "/travelTimeLabel: \"3 h\"", screen);
-		Assert.Contains(Marker + "#2/label: \"Sevilla\"\n  text   " + Marker + "#2/travelTimeLabel: \"4 h\"", screen);
+		Assert.Contains(Marker + "/label: \"Valencia\" size 14\n  text   " + Marker + "/travelTimeLabel: \"3 h\"", screen);
+		Assert.Contains(Marker + "#2/label: \"Sevilla\" size 14\n  text   " + Marker + "#2/travelTimeLabel: \"4 h\"", screen);
 
 		screen = Travel(2);
 		Assert.Equal("8h", Timer(screen));
@@ -180,7 +180,7 @@ public class MapPhaseTests : GameTest {
 
 		var screen = Do("click " + Suspect + "/button");
 		Assert.DoesNotContain(S + "Suspects/", screen);
-		Assert.Contains(S + "Suspect/genderTitle: \"Sexo\"\n  text   " + S + "Suspect/genderLabel: \"Hombre\"", screen);
+		Assert.Contains(S + "Suspect/genderTitle: \"Sexo\" size 14\n  text   " + S + "Suspect/genderLabel: \"Hombre\"", screen);
 		Assert.Contains("button " + S + "Suspect/reportButton \"Denunciar\"", screen);
 		foreach (var line in new[] { "titleLabel: \"FICHA A-104\"", "genderLabel: \"Hombre\"", "hairColorLabel: \"Castaño\"", "hairTypeLabel: \"Liso\"",
 			"eyeColorLabel: \"Marrones\"", "skinTypeLabel: \"Morena\"", "accessoriesLabel: \"Gafas, Reloj\"" }) {

@@ -58,6 +58,7 @@ public class SettingsTests : GameTest {
 
 		Restart();
 		Assert.Contains("Settings/fontSizeDropdown: \"Grande\"", Player.Execute("screen"));
+		Assert.Contains("Intro/story_title: \"Oficina de Investigación Cibernética\" size 16", Player.Execute("screen"));
 		Assert.Equal(16, Label("Intro", "story_title").fontSize);
 		Assert.Equal(16, Label("form_field_01", "Label").fontSize);
 	}

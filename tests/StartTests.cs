@@ -73,6 +73,11 @@ public class StartTests : GameTest {
 		Do("click " + Screens + "Form/form_field_07/Answer");
 		Do("click " + Screens + "Form/TimePicker/nextHourButton");
 		Do("click " + Screens + "Form/TimePicker/submitButton");
+		Do("click " + Screens + "Form/form_field_03/Answer");
+		foreach (var element in new[] { "day", "month", "year" }) Do("click " + Screens + "Form/DatePicker/" + element + "Picker/nextButton");
+		Do("click " + Screens + "Form/DatePicker/submitButton");
+		var date = DateTime.Today.AddDays(1).AddMonths(1).AddYears(1);
+		Assert.Contains("Form/form_field_03/Answer: \"" + date.ToString("dd/MM/yyyy") + "\"", Player.Execute("screen"));
 		Assert.Contains("Form/form_field_02/Answer: \"2\"", Player.Execute("screen"));
 		Do("click " + Screens + "Form/acceptButton");
 		Assert.DoesNotContain("Screens/Form", Player.Execute("screen"));
@@ -130,6 +135,9 @@ public class StartTests : GameTest {
 		Assert.Contains("Phase1/button \"Fase 1\"", screen);
 		Assert.Contains("Phase2/button (disabled) \"Fase 2\"", screen);
 		Assert.Contains("Phase3/button (disabled) \"Fase 3\"", screen);
+		Assert.Contains("image  " + Screens + "PhaseSelector/Phase2/lockSprite", screen);
+		Assert.DoesNotContain("tickSprite", screen);
+		Assert.DoesNotContain("shield", screen);
 
 		WinPhaseOne();
 		Restart();
@@ -139,6 +147,10 @@ public class StartTests : GameTest {
 		screen = Player.Execute("screen");
 		Assert.Contains("Phase2/button \"Fase 2\"", screen);
 		Assert.Contains("Phase3/button (disabled) \"Fase 3\"", screen);
+		Assert.Contains("image  " + Screens + "PhaseSelector/Phase1/tickSprite", screen);
+		Assert.Contains("image  " + Screens + "PhaseSelector/Phase1/shieldContainer/shield: #", screen);
+		Assert.DoesNotContain("Phase2/tickSprite", screen);
+		Assert.DoesNotContain("Phase2/lockSprite", screen);
 		Do("click " + Screens + "PhaseSelector/Phase1/button");
 		Assert.Contains("ModalDialog/textLabel: \"", Player.Execute("screen"));
 		Do("click " + Screens + "ModalDialog/cancelButton");

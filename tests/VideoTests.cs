@@ -20,7 +20,7 @@ public class VideoTests : GameTest {
 
 	/// <summary>The line of the screen that shows the object at the path, or null.</summary>
 	static string Line(string screen, string path) {
-		return screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.EndsWith(" " + path) || l.Contains(" " + path + " (") || l.Contains(" " + path + ":"));
+		return screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.EndsWith(" " + path) || l.Contains(" " + path + " ") || l.Contains(" " + path + ":"));
 	}
 
 	static string PathOf(Component component) {
@@ -45,11 +45,11 @@ public class VideoTests : GameTest {
 
 		var screen = Player.Execute("screen");
 		Assert.Contains("window " + Screens + "Video", screen);
-		Assert.Equal("button " + Video + "Skip", Line(screen, Video + "Skip"));
-		Assert.Equal("text   " + Video + "durationLabel: \"00:06\"", Line(screen, Video + "durationLabel"));
+		Assert.Equal("button " + Video + "Skip \"Saltar vídeo\"", Line(screen, Video + "Skip"));
+		Assert.Equal("text   " + Video + "durationLabel: \"00:06\" size 14", Line(screen, Video + "durationLabel"));
 		float progress = Progress;
 		Player.Execute("wait 2");
-		Assert.Equal("text   " + Video + "timeLabel: \"00:02\"", Line(Player.Execute("screen"), Video + "timeLabel"));
+		Assert.Equal("text   " + Video + "timeLabel: \"00:02\" size 14", Line(Player.Execute("screen"), Video + "timeLabel"));
 		Assert.True(Progress > progress && Progress < 1f);
 
 		Player.Execute("click " + Video + "Skip");
@@ -75,7 +75,7 @@ public class VideoTests : GameTest {
 		var screen = Player.Execute("screen");
 		Assert.Null(Line(screen, Video + "Pause"));
 		Assert.Equal("button " + Video + "Resume", Line(screen, Video + "Resume"));
-		Assert.Equal("button " + Video + "Skip (disabled)", Line(screen, Video + "Skip"));
+		Assert.Equal("button " + Video + "Skip (disabled) \"Saltar vídeo\"", Line(screen, Video + "Skip"));
 		float paused = MediaPlayer.VideoController.Time;
 		Player.Execute("wait 1");
 		Assert.Equal(paused, MediaPlayer.VideoController.Time);
@@ -86,8 +86,10 @@ public class VideoTests : GameTest {
 		Assert.Null(Line(screen, Video + "Resume"));
 		Assert.True(MediaPlayer.VideoController.Time > paused);
 
+		Assert.Contains("sound trailer volume 1", Player.Execute("screen"));
 		Player.Execute("click " + Video + "Mute");
 		Assert.Equal(0f, MediaPlayer.VideoController.Volume);
+		Assert.Contains("sound trailer volume 0", Player.Execute("screen"));
 		Player.Execute("click " + Video + "Mute");
 		Assert.Equal(1f, MediaPlayer.VideoController.Volume);
 		Player.Execute("set " + Video + "Volume 0.5");
@@ -97,12 +99,12 @@ public class VideoTests : GameTest {
 		screen = Player.Execute("screen");
 		Assert.Equal("button " + Video + "Play", Line(screen, Video + "Play"));
 		Assert.Equal("button " + Video + "Stop (disabled)", Line(screen, Video + "Stop"));
-		Assert.Equal("text   " + Video + "timeLabel: \"00:00\"", Line(screen, Video + "timeLabel"));
+		Assert.Equal("text   " + Video + "timeLabel: \"00:00\" size 14", Line(screen, Video + "timeLabel"));
 		Assert.Equal(0f, MediaPlayer.VideoController.Time);
 
 		Player.Execute("click " + Video + "Play");
 		Player.Execute("wait 1");
-		Assert.Equal("text   " + Video + "timeLabel: \"00:01\"", Line(Player.Execute("screen"), Video + "timeLabel"));
+		Assert.Equal("text   " + Video + "timeLabel: \"00:01\" size 14", Line(Player.Execute("screen"), Video + "timeLabel"));
 	}
 
 	[Fact]
@@ -167,7 +169,7 @@ public class VideoTests : GameTest {
 
 		var screen = Player.Execute("screen");
 		Assert.Contains("window " + Screens + "Video", screen);
-		Assert.Equal("text   " + Video + "durationLabel: \"00:04\"", Line(screen, Video + "durationLabel"));
+		Assert.Equal("text   " + Video + "durationLabel: \"00:04\" size 14", Line(screen, Video + "durationLabel"));
 		Assert.Null(Line(screen, Video + "Skip"));
 		Player.Execute("wait 4");
 		screen = Player.Execute("screen");

@@ -451,6 +451,13 @@ namespace UnityEngine {
 					if (!control.StartsWith("drag", StringComparison.Ordinal))
 						ownLabel = new List<string>();
 				}
+				foreach (Graphic image in o.GetComponents<Graphic>().Where(g => g.enabled && (g is Image || g is RawImage))) {
+					Image sprited = image as Image;
+					Color c = image.color;
+					string name = sprited != null && sprited.sprite != null ? " " + sprited.sprite.name : "";
+					string color = c.r < 1f || c.g < 1f || c.b < 1f ? string.Format(" #{0:X2}{1:X2}{2:X2}", (int)Math.Round(c.r * 255), (int)Math.Round(c.g * 255), (int)Math.Round(c.b * 255)) : "";
+					window.lines.Add("image  " + path + (name.Length + color.Length > 0 ? ":" + name + color : ""));
+				}
 				foreach (Text text in o.GetComponents<Text>()) {
 					if (!text.enabled || string.IsNullOrEmpty(text.text))
 						continue;
@@ -459,7 +466,7 @@ namespace UnityEngine {
 					else if (label != null)
 						label.Add(text.text);
 					else
-						window.lines.Add("text   " + path + ": " + Quote(text.text));
+						window.lines.Add("text   " + path + ": " + Quote(text.text) + " size " + text.fontSize);
 				}
 				for (int i = 0; i < t.childCount; i++)
 					Visit(t.GetChild(i), alpha, window, windows, ownLabel ?? label);
@@ -494,6 +501,10 @@ namespace UnityEngine {
 					foreach (AudioSource source in t.GetComponents<AudioSource>()) {
 						if (source.isPlaying)
 							output.Append("sound ").Append(source.clip.name).Append(" volume ").Append(Number(source.volume)).Append('\n');
+					}
+					foreach (RenderHeads.Media.AVProVideo.MediaPlayer video in t.GetComponents<RenderHeads.Media.AVProVideo.MediaPlayer>()) {
+						if (video.Control.IsPlaying())
+							output.Append("sound ").Append(Path.GetFileNameWithoutExtension(video.m_VideoPath)).Append(" volume ").Append(Number(video.Control.GetVolume())).Append('\n');
 					}
 				}
 			}

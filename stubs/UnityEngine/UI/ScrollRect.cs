@@ -224,9 +224,14 @@ namespace UnityEngine.UI {
 			Clamp();
 		}
 
+		// After layout the scrollbars follow, and the content's present place is taken as the previous one, so
+		// that a move made in code does not count as drag speed.
 		public virtual void Rebuild(CanvasUpdate executing) {
-			if (executing == CanvasUpdate.PostLayout)
-				UpdateScrollbars();
+			if (executing != CanvasUpdate.PostLayout || content_ == null)
+				return;
+			UpdateScrollbars();
+			previousPosition = content_.anchoredPosition;
+			hasPrevious = true;
 		}
 
 		void UpdateScrollbars() {
