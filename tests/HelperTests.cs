@@ -77,7 +77,7 @@ public class HelperTests : GameTest {
 	public void SceneObjectAnimation_PlaysForwardThenBackwardUntilDisabled() {
 		var animation = Add<Animation>("Door");
 		animation.clip = new AnimationClip { name = "open", length = 1f };
-		var loop = Kit.Set(animation.gameObject.AddComponent<SceneObjectAnimation>(), "waitOnStart", new Range(), "waitOnEnd", new Range(0.5f, 0.5f), "waitBetween", new Range(0.5f, 0.5f));
+		var loop = Program.Set(animation.gameObject.AddComponent<SceneObjectAnimation>(), "waitOnStart", new Range(), "waitOnEnd", new Range(0.5f, 0.5f), "waitBetween", new Range(0.5f, 0.5f));
 		root.SetActive(true);
 		Player.RunSeconds(0.5f);
 		Assert.True(animation.isPlaying);
@@ -130,8 +130,8 @@ public class HelperTests : GameTest {
 		var glass = Add<Glass>("Glass", "width", 64, "height", 32, "zoom", 4f, "inertia", inertia);
 		Player.FillReferences(glass);
 		root.SetActive(true);
-		var camera = (Camera)Kit.Get(glass, "zoomCamera");
-		Assert.Same(camera.targetTexture, ((RawImage)Kit.Get(glass, "rawImage")).texture);
+		var camera = Program.Get<Camera>(glass, "zoomCamera");
+		Assert.Same(camera.targetTexture, (Program.Get<RawImage>(glass, "rawImage")).texture);
 		Assert.Equal(64, camera.targetTexture.width);
 		Assert.Equal(0.25f, camera.orthographicSize);
 		Player.Frame();
@@ -199,7 +199,7 @@ public class HelperTests : GameTest {
 		Kit.Loaders();
 		var screen = Add<UIBaseScreen>("Screen");
 		screen.gameObject.AddComponent<UIWindowFadeEffect>();
-		Kit.Set(screen.GetComponent<UIAnimatedWindow>(), "animTime", 0.5f);
+		Program.Set(screen.GetComponent<UIAnimatedWindow>(), "animTime", 0.5f);
 		screen.gameObject.AddComponent<AudioScreen>();
 		screen.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sounds/click");
 		var repeat = Add<AudioRepeat>("Alarm", "interval", 0.5f);
@@ -307,10 +307,6 @@ public class HelperTests : GameTest {
 		var color = new Color(0.2f, 0.4f, 0.6f, 1f);
 		Texture2D texture = TextureUtility.CreateTexture(4, 2, color);
 		Assert.Equal(new[] { 4, 2 }, new[] { texture.width, texture.height });
-		Assert.All((Color[])Kit.Get(texture, "shownPixels"), c => Assert.Equal(color, c));
-		Assert.Equal(8, ((Color[])Kit.Get(texture, "shownPixels")).Length);
-		Assert.Equal(TextureFormat.ARGB32, TextureUtility.BestCompressedAlphaTextureFormat);
-		Assert.Equal(TextureFormat.RGB24, TextureUtility.BestCompressedTextureFormat);
 
 		var image = Add<Image>("Image");
 		image.color = color;

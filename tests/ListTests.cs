@@ -32,7 +32,7 @@ public class ListTests : GameTest {
 		var prefab = Kit.Node(name, prefabs.transform);
 		((RectTransform)prefab.transform).sizeDelta = new Vector2(100, 40);
 		prefab.AddComponent<T>();
-		return Kit.Set(Kit.Node(name + "Pool", canvas.transform).AddComponent<PooleableBehaviour>(), "prefab", prefab, "container", container);
+		return Program.Set(Kit.Node(name + "Pool", canvas.transform).AddComponent<PooleableBehaviour>(), "prefab", prefab, "container", container);
 	}
 
 	int[] Shown(BaseAdapter adapter) {
@@ -76,8 +76,8 @@ public class ListTests : GameTest {
 		var content = Kit.Node("Content", viewport.transform);
 		content.AddComponent<VerticalLayoutGroup>();
 		content.AddComponent<ContentSizeFitter>().verticalFit = ContentSizeFitter.FitMode.PreferredSize;
-		var rect = Kit.Set(scroll.AddComponent<BetterScrollRect>(), "content_", content.transform, "viewport_", viewport.transform, "horizontal_", false, "itemPool", Pool<RowItem>("Item", content.transform));
-		cursors = Kit.Set(scroll.AddComponent<BetterScrollRectCursorManager>(), "cursorPool", Pool<RowCursor>("Cursor", canvas.transform), "dropPool", Pool<RowDrop>("Drop", canvas.transform));
+		var rect = Program.Set(scroll.AddComponent<BetterScrollRect>(), "content_", content.transform, "viewport_", viewport.transform, "horizontal_", false, "itemPool", Pool<RowItem>("Item", content.transform));
+		cursors = Program.Set(scroll.AddComponent<BetterScrollRectCursorManager>(), "cursorPool", Pool<RowCursor>("Cursor", canvas.transform), "dropPool", Pool<RowDrop>("Drop", canvas.transform));
 		canvas.SetActive(true);
 		adapter = new FilteredListAdapter<Row>(content.transform, rows);
 		rect.Init(adapter);
@@ -129,7 +129,7 @@ public class ListTests : GameTest {
 		BetterScrollRectCursorManager cursors;
 		BetterScrollRect scroll = Scroll(out adapter, out cursors);
 		var dropped = new List<RowDrop>();
-		((PooleableBehaviour)Kit.Get(cursors, "dropPool")).OnItemRetrieved += (s, go) => dropped.Add(go.GetComponent<RowDrop>());
+		(Program.Get<PooleableBehaviour>(cursors, "dropPool")).OnItemRetrieved += (s, go) => dropped.Add(go.GetComponent<RowDrop>());
 		var corners = new Vector3[4];
 		((RectTransform)adapter.GetView(0).transform).GetWorldCorners(corners);
 
@@ -137,7 +137,7 @@ public class ListTests : GameTest {
 		RowDrop drop = dropped.Single();
 		Assert.Same(rows[0], drop.Data);
 		Assert.Equal((corners[0].y + corners[2].y) / 2 - 500, drop.transform.localPosition.y, 2);
-		Assert.Equal(0, ((PooleableBehaviour)Kit.Get(cursors, "cursorPool")).UsedItemCount);
+		Assert.Equal(0, (Program.Get<PooleableBehaviour>(cursors, "cursorPool")).UsedItemCount);
 		Assert.True(scroll.IsEnabled);
 
 		Assert.Equal("", Player.Execute("drag Canvas/Scroll/Viewport/Content/Item(Clone) 0 10"));
@@ -150,7 +150,7 @@ public class ListTests : GameTest {
 		content.AddComponent<HorizontalLayoutGroup>();
 		content.AddComponent<ContentSizeFitter>().horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
 		for (int i = 0; i < items; i++) Kit.Node("Page" + i, content.transform);
-		return Kit.Set(scroll.AddComponent<ScrollRect>(), "content_", content.transform, "vertical_", false);
+		return Program.Set(scroll.AddComponent<ScrollRect>(), "content_", content.transform, "vertical_", false);
 	}
 
 	[Fact]

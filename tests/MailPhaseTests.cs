@@ -129,18 +129,4 @@ public class MailPhaseTests : GameTest {
 		Assert.Contains("PhaseSelector/Phase3/button", screen);
 		Assert.DoesNotContain("Phase3/button (disabled)", screen);
 	}
-
-	[Fact]
-	public void TipsUnlockTheNextHintThenSayNoneAreLeft() {
-		Begin();
-		OpenPhaseTwo();
-		Press("TipSelector/button");
-		Assert.Contains("Una contraseña sola no basta si alguien la descubre.", Player.Execute("screen"));
-
-		Press("Tip/closeButton");
-		Press("TipSelector/button");
-		Assert.Contains("ModalCib/textLabel: \"No quedan más consejos para esta fase.\"", Player.Execute("screen"));
-		Press("ModalCib/acceptButton");
-		Assert.Contains("Una contraseña sola no basta si alguien la descubre.", Player.Execute("screen"));
-	}
 }

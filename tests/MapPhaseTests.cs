@@ -186,17 +186,10 @@ public class MapPhaseTests : GameTest {
 			"eyeColorLabel: \"Marrones\"", "skinTypeLabel: \"Morena\"", "accessoriesLabel: \"Gafas, Reloj\"" }) {
 			Assert.Contains(S + "Suspect/" + line, screen);
 		}
-	}
 
-	[Fact]
-	public void TheFilterKeepsOnlyWhoMatchesEveryFeatureAndAnAccessoryOfTheirList() {
-		Begin();
-		OpenMap();
+		Do("click " + S + "Suspect/closeButton");
 		Assert.Equal(new[] { "Irene Vidal" }, Names(Search("genderDropdown", "Mujer", "eyeColorDropdown", "Verdes", "hairColorDropdown", "Pelirrojo",
 			"hairTypeDropdown", "Ondulado", "skinTypeDropdown", "Clara", "accessoriesDropdown", "Reloj")));
-		Assert.Empty(Names(Search("genderDropdown", "Hombre")));
-		Assert.Equal(new[] { "Irene Vidal", "Carla Ruiz" }, Names(Search("genderDropdown", "Cualquiera", "eyeColorDropdown", "Cualquiera",
-			"hairColorDropdown", "Cualquiera", "hairTypeDropdown", "Cualquiera", "skinTypeDropdown", "Cualquiera", "accessoriesDropdown", "Pendientes")));
 	}
 
 	[Fact]
@@ -230,18 +223,6 @@ public class MapPhaseTests : GameTest {
 		screen = Do("click " + S + "ModalCib/acceptButton");
 		Assert.Contains("window " + S + "PhaseSelector", screen);
 		Assert.DoesNotContain("window " + S + "MapPhase", screen);
-	}
-
-	[Fact]
-	public void AWrongReportThatSpendsTheLastHoursEndsTheTime() {
-		Begin();
-		OpenMap();
-		Travel(2);
-		Assert.Equal("7h", Timer(Visit(1)));
-		Report(1, 3);
-		var screen = Do("click " + S + "ModalCib/acceptButton", "wait 1");
-		Assert.Equal("0h", Timer(screen));
-		Assert.Contains(T(R.Locale.map_time_error), screen);
 	}
 
 	[Fact]

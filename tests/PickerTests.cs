@@ -21,14 +21,14 @@ public class PickerTests : GameTest {
 
 	static T Picker<T>(GameObject go, params object[] fields) where T : Picker {
 		go.AddComponent<CanvasGroup>();
-		var picker = Kit.Set(go.AddComponent<T>(), fields);
+		var picker = Program.Set(go.AddComponent<T>(), fields);
 		Player.FillReferences(picker);
 		return picker;
 	}
 
 	InputField Input<TField, TPicker>(string name, TPicker picker) where TField : InputFieldPicker<TPicker> where TPicker : Picker {
 		var input = Kit.Node(name, canvas.transform).AddComponent<InputField>();
-		Kit.Set(input.gameObject.AddComponent<TField>(), "picker", picker);
+		Program.Set(input.gameObject.AddComponent<TField>(), "picker", picker);
 		return input;
 	}
 
@@ -37,7 +37,7 @@ public class PickerTests : GameTest {
 	}
 
 	static string Label(Component owner, string field) {
-		return ((Text)Kit.Get(owner, field)).text;
+		return (Program.Get<Text>(owner, field)).text;
 	}
 
 	[Fact]
@@ -69,7 +69,7 @@ public class PickerTests : GameTest {
 	}
 
 	DateElementPicker Element(GameObject picker, string name, DateElementPicker.DatePickerType type) {
-		var element = Kit.Set(Kit.Node(name, picker.transform).AddComponent<DateElementPicker>(), "type", type);
+		var element = Program.Set(Kit.Node(name, picker.transform).AddComponent<DateElementPicker>(), "type", type);
 		Player.FillReferences(element);
 		return element;
 	}
@@ -87,9 +87,9 @@ public class PickerTests : GameTest {
 
 		Click("Birthday");
 		Assert.Equal(new DateTime(2001, 12, 31), picker.Value);
-		Assert.Equal(new[] { "31", "12", "2001" }, new[] { Label(day, "label"), Label(month, "label"), Label((Component)Kit.Get(picker, "yearPicker"), "label") });
-		Assert.False(((Button)Kit.Get(day, "nextButton")).interactable);
-		Assert.True(((Button)Kit.Get(day, "prevButton")).interactable);
+		Assert.Equal(new[] { "31", "12", "2001" }, new[] { Label(day, "label"), Label(month, "label"), Label(Program.Get<Component>(picker, "yearPicker"), "label") });
+		Assert.False((Program.Get<Button>(day, "nextButton")).interactable);
+		Assert.True((Program.Get<Button>(day, "prevButton")).interactable);
 		Click("Date/Day/prevButton");
 		Assert.Equal(new DateTime(2001, 12, 30), picker.Value);
 		Assert.True(picker.ValidateMinDate() && picker.ValidateMaxDate());
@@ -138,7 +138,7 @@ public class PickerTests : GameTest {
 		var inputs = new List<InputField>();
 		foreach (int index in new[] { 1, 0, 2 }) {
 			var input = Kit.Node("Input" + index, canvas.transform).AddComponent<InputField>();
-			Kit.Set(input.gameObject.AddComponent<UIInputSelectOnTab>(), "tabIndex", index, "groupName", ConfigFolder);
+			Program.Set(input.gameObject.AddComponent<UIInputSelectOnTab>(), "tabIndex", index, "groupName", ConfigFolder);
 			inputs.Add(input);
 		}
 		canvas.SetActive(true);
@@ -156,10 +156,10 @@ public class PickerTests : GameTest {
 	public void UIForwardEvents_PassesClicksOnToItsTargetsUntilRemoved() {
 		var lamp = Kit.Node("Lamp", canvas.transform);
 		var receiver = Kit.Node("Receiver", canvas.transform);
-		Kit.Set(receiver.AddComponent<UIButtonActivate>(), "target", lamp, "toggleMode", true);
+		Program.Set(receiver.AddComponent<UIButtonActivate>(), "target", lamp, "toggleMode", true);
 		var element = new UIForwardEvents.TargetElement(receiver);
 		element.Triggers.Add(EventTriggerType.PointerClick);
-		var forward = Kit.Set(Kit.Node("Sender", canvas.transform).AddComponent<UIForwardEvents>(), "targets", new List<UIForwardEvents.TargetElement> { element });
+		var forward = Program.Set(Kit.Node("Sender", canvas.transform).AddComponent<UIForwardEvents>(), "targets", new List<UIForwardEvents.TargetElement> { element });
 		canvas.SetActive(true);
 		Player.Frame();
 
@@ -170,11 +170,18 @@ public class PickerTests : GameTest {
 		Assert.False(lamp.activeSelf);
 	}
 
+	public class TintedImage : Image {
+		public Color Tint;
+		public override void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) {
+			Tint = targetColor;
+		}
+	}
+
 	[Fact]
 	public void MultiTargetButton_TintsEveryTargetGraphic() {
 		var button = Kit.Node("Button", canvas.transform).AddComponent<MultiTargetButton>();
-		Image first = Kit.Node("Icon", button.transform).AddComponent<Image>(), second = Kit.Node("Frame", button.transform).AddComponent<Image>();
-		Kit.Set(button, "targetGraphics", new Graphic[] { first, second });
+		TintedImage first = Kit.Node("Icon", button.transform).AddComponent<TintedImage>(), second = Kit.Node("Frame", button.transform).AddComponent<TintedImage>();
+		Program.Set(button, "targetGraphics", new Graphic[] { first, second });
 		button.targetGraphic = first;
 		canvas.SetActive(true);
 		Player.Frame();
@@ -182,8 +189,8 @@ public class PickerTests : GameTest {
 		button.interactable = false;
 		Player.RunSeconds(0.2f);
 		Color disabled = button.colors.disabledColor;
-		Assert.Equal(disabled, (Color)Kit.Get(first, "tint"));
-		Assert.Equal(disabled, (Color)Kit.Get(second, "tint"));
+		Assert.Equal(disabled, first.Tint);
+		Assert.Equal(disabled, second.Tint);
 		button.GraphicsRaycastTarget = false;
 		Assert.False(first.raycastTarget || second.raycastTarget);
 	}

@@ -63,8 +63,8 @@ public class PoolTests : GameTest {
 		var root = Kit.Node("Root", null, false);
 		var prefab = Kit.Node("Item", root.transform);
 		prefab.AddComponent<T>();
-		var pool = Kit.Set(Kit.Node("Pool", root.transform).AddComponent<PooleableDataBehaviour>(), "prefab", prefab, "initialSize", size);
-		prefab.transform.SetParent(Kit.Node("Prefabs", null, false).transform);
+		var pool = Program.Set(Kit.Node("Pool", root.transform).AddComponent<PooleableDataBehaviour>(), "prefab", prefab, "initialSize", size);
+		prefab.transform.SetParent(Kit.Node("Prefabs", null, false).transform, true);
 		root.SetActive(true);
 		return pool;
 	}
@@ -112,7 +112,7 @@ public class PoolTests : GameTest {
 	[Fact]
 	public void AudioClipPool_PlaysAClipAndTakesItBackWhenItEnds() {
 		var root = Kit.Node("Root", null, false);
-		var pool = Kit.Set(Kit.Node("Sounds", root.transform).AddComponent<AudioClipPool>(), "audioClip", Resources.Load<AudioClip>("sounds/click"), "initialSize", 1);
+		var pool = Program.Set(Kit.Node("Sounds", root.transform).AddComponent<AudioClipPool>(), "audioClip", Resources.Load<AudioClip>("sounds/click"), "initialSize", 1);
 		root.SetActive(true);
 		bool returned = false;
 		AudioSource source = pool.Get(true, true, () => returned = true);

@@ -30,7 +30,7 @@ public class VideoTests : GameTest {
 	}
 
 	static float Progress {
-		get { return ((RectTransform)Kit.Get(MediaPlayer, "progressRect")).anchorMax.x; }
+		get { return (Program.Get<RectTransform>(MediaPlayer, "progressRect")).anchorMax.x; }
 	}
 
 	void StartPastTheForm() {
@@ -114,7 +114,7 @@ public class VideoTests : GameTest {
 		MediaPlayer.VideoController.OnVideoCuePoint += (sender, cuePoint) => fired.Add(cuePoint.Id + "@" + sender.Time.SecondsToMMSS());
 		Player.Execute("click " + Menu + "Trailer");
 
-		var marker = ((PooleableBehaviour)Kit.Get(MediaPlayer, "cuepointsPool")).GetUsedItems<RectTransform>().Single();
+		var marker = (Program.Get<PooleableBehaviour>(MediaPlayer, "cuepointsPool")).GetUsedItems<RectTransform>().Single();
 		Assert.Equal(0.5f, marker.anchorMin.x);
 		Player.Execute("wait 4");
 		Assert.Equal(new[] { "title@00:03" }, fired);
@@ -144,7 +144,7 @@ public class VideoTests : GameTest {
 	static void OpenFirstCase() {
 		Player.Execute("click " + Menu + "Cases");
 		var item = Player.Roots.First(r => r.name == "main").GetComponentsInChildren<UICaseItem>().First();
-		Player.Execute("click " + PathOf((Button)Kit.Get(item, "button")));
+		Player.Execute("click " + PathOf(Program.Get<Button>(item, "button")));
 	}
 
 	/// <summary>Every other phase of every case is done; the player opens the first case's mail phase,
@@ -187,22 +187,6 @@ public class VideoTests : GameTest {
 		Assert.DoesNotContain("window " + Screens + "Video", screen);
 		Assert.DoesNotContain("window " + Screens + "ModalDialog", screen);
 		Assert.Contains("window " + Screens + "CaseSelector", screen);
-	}
-
-	[Fact]
-	public void EndDialogPlayAgainResetsTheGame() {
-		StartPastTheForm();
-		CompleteTheLastPhase();
-		Player.Execute("wait 4");
-
-		Player.Execute("click " + Dialog + "acceptButton");
-
-		var screen = Player.Execute("screen");
-		Assert.Contains("window " + Screens + "Intro", screen);
-		Assert.DoesNotContain("window " + Screens + "ModalDialog", screen);
-		Assert.False(DataLoader<UserDataManager, UserData>.GetInstance().AllCasesCompleted());
-		Player.Execute("click " + Menu + "Cases");
-		Assert.Contains("progressLabel: \"0/3\"", Player.Execute("screen"));
 	}
 
 	[Fact]

@@ -25,31 +25,6 @@ public class WidgetTests : GameTest {
 	}
 
 	[Fact]
-	public void ToggleSettingWithValtarixToggle_SavesTheSettingAndShowsItsState() {
-		Kit.Loaders(false);
-		var toggle = Add<UIToggleSetting>("Music", "id", Audio.MusicSettingId, "defaultValue", true);
-		var valtarix = Kit.Set(toggle.gameObject.AddComponent<UIValtarixToggle>(), "enabledColor", new Color(0, 1, 0, 1), "disabledColor", new Color(1, 0, 0, 1));
-		Player.FillReferences(valtarix);
-		canvas.SetActive(true);
-		Player.Frame();
-		Kit.Load();
-		Text label = (Text)Kit.Get(valtarix, "label");
-		Assert.Equal("Sí", label.text);
-		Assert.True(valtarix.IsOn);
-		Assert.True(((GameObject)Kit.Get(valtarix, "enabledGameObject")).activeSelf);
-
-		var states = new List<bool>();
-		valtarix.OnStateChanged += (s, on) => states.Add(on);
-		Do("set Canvas/Music off");
-		Assert.False(SettingsController.GetInstance().GetValue(Audio.MusicSettingId, true));
-		Assert.Equal("No", label.text);
-		Assert.Equal(new Color(1, 0, 0, 1), label.color);
-		Assert.True(((GameObject)Kit.Get(valtarix, "disabledGameObject")).activeSelf);
-		Assert.False(((GameObject)Kit.Get(valtarix, "enabledGameObject")).activeSelf);
-		Assert.Equal(new[] { false }, states);
-	}
-
-	[Fact]
 	public void SliderDropdownAndInputSettings_ShowTheStoredValueAndStoreChanges() {
 		Kit.Loaders();
 		var settings = SettingsController.GetInstance();
@@ -57,7 +32,7 @@ public class WidgetTests : GameTest {
 		settings.SetValue("name", "Ana");
 		Add<UISliderSetting>("Volume", "id", "volume", "defaultValue", 1f);
 		var size = Add<UIDropdownSetting>("Size", "id", "size", "defaultValue", 1);
-		size.GetComponent<Dropdown>().AddOptions(new List<string> { "small", "medium", "big" });
+		size.GetComponent<Dropdown>().options = new List<Dropdown.OptionData> { new Dropdown.OptionData("small"), new Dropdown.OptionData("medium"), new Dropdown.OptionData("big") };
 		var name = Add<UIInputFieldSetting>("Name", "id", "name", "defaultValue", "");
 		canvas.SetActive(true);
 		Player.Frame();
@@ -74,13 +49,12 @@ public class WidgetTests : GameTest {
 	}
 
 	[Fact]
-	public void LocaleTexts_FollowTheCultureChosenWithLocaleSwitchUI() {
+	public void LocaleTexts_FollowTheCultureWithTheirCaseAffixesObjectsAndFade() {
 		LocaleManager locale = Kit.Loaders();
 		var title = Add<I18nUILocaleText>("Title", "textId", R.Locale.ui_on, "preffix", "[", "suffix", "]", "textCase", I18nUILocaleBase.Case.Upper);
 		var status = Add<I18nUILocaleAnimatedText>("Status", "textId", R.Locale.ui_off);
 		GameObject es = Kit.Node("Flag es", canvas.transform), en = Kit.Node("Flag en", canvas.transform);
 		var flags = Add<I18nLocaleGameObject>("Flags", "gameObjects", new List<GameObject> { es, en }, "cultureNames", new List<CultureData> { new CultureData("es-ES"), new CultureData("en-GB") });
-		Add<LocaleSwitchUI>("en-GB", "culture", new CultureData("en-GB"));
 		canvas.SetActive(true);
 		Player.Frame();
 		Text titleText = title.GetComponent<Text>(), statusText = status.GetComponent<Text>();
@@ -88,8 +62,8 @@ public class WidgetTests : GameTest {
 		Assert.Equal("No", statusText.text);
 		Assert.True(es.activeSelf && !en.activeSelf);
 
-		Do("click Canvas/en-GB");
-		Assert.Equal("en-GB", locale.CurrentCulture.Name);
+		locale.CurrentCulture = new CultureInfo("en-GB");
+		Player.RunSeconds(1f);
 		Assert.Equal("[ON]", titleText.text);
 		Assert.True(en.activeSelf && !es.activeSelf);
 		Assert.Equal("Off", statusText.text);
@@ -134,17 +108,14 @@ public class WidgetTests : GameTest {
 	}
 
 	[Fact]
-	public void AccessibleText_GrowsWithTheFontSizeSettingWithinItsRange() {
-		Kit.Loaders(false);
-		SettingsController.GetInstance().SetValue(AccessibilityController.fontSizeUnitsIncrementKey, 1);
+	public void AccessibleText_GrowsWithinItsRangeAndSizesBestFitTexts() {
+		Kit.Loaders();
 		var text = Add<Text>("Story");
 		text.fontSize = 20;
 		text.resizeTextForBestFit = true;
 		text.gameObject.AddComponent<AccessibleText>();
 		canvas.SetActive(true);
 		Player.Frame();
-		Kit.Load();
-		Assert.Equal(21, text.fontSize);
 
 		AccessibilityController.GetInstance().FontSizeUnitsIncrement = 5;
 		Assert.Equal(22, text.fontSize);

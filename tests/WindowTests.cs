@@ -16,7 +16,7 @@ public class WindowTests : GameTest {
 	UIAnimatedWindow Window(string name, float animTime, params Type[] effects) {
 		var go = Kit.Node(name, canvas.transform);
 		go.AddComponent<CanvasGroup>();
-		var window = Kit.Set(go.AddComponent<UIAnimatedWindow>(), "animTime", animTime);
+		var window = Program.Set(go.AddComponent<UIAnimatedWindow>(), "animTime", animTime);
 		foreach (Type effect in effects) go.AddComponent(effect);
 		window.OnShowStarted += w => events.Add(w.name + " showing");
 		window.OnShow += w => events.Add(w.name + " shown");
@@ -35,11 +35,11 @@ public class WindowTests : GameTest {
 		var decor = Kit.Node("Decor", canvas.transform);
 		var container = Kit.Node("Stars", decor.transform);
 		var star = Kit.Node("Star", container.transform, false);
-		Kit.Set(decor.AddComponent<UIDecoredItem>(), "decorationsContainer", container);
+		Program.Set(decor.AddComponent<UIDecoredItem>(), "decorationsContainer", container);
 		var go = Kit.Node("Window", canvas.transform);
 		var target = Kit.Node("Panel", go.transform);
-		var trigger = Kit.Set(new UIWindow.WindowTrigger(), "target", decor, "functionName", "Random", "trigger", UIWindow.WindowTrigger.TriggerType.ShowCompleted);
-		var window = Kit.Set(go.AddComponent<UIWindow>(), "target", target, "triggers", new List<UIWindow.WindowTrigger> { trigger });
+		var trigger = Program.Set(new UIWindow.WindowTrigger(), "target", decor, "functionName", "Random", "trigger", UIWindow.WindowTrigger.TriggerType.ShowCompleted);
+		var window = Program.Set(go.AddComponent<UIWindow>(), "target", target, "triggers", new List<UIWindow.WindowTrigger> { trigger });
 		window.OnShowStarted += w => events.Add("showing");
 		window.OnShow += w => events.Add("shown");
 		window.OnHide += w => events.Add("hidden");
@@ -88,7 +88,7 @@ public class WindowTests : GameTest {
 	[Fact]
 	public void ScaleSlideAndRotateEffects_ReachTheirEndStates() {
 		UIAnimatedWindow window = Window("Card", 1f, typeof(UIWindowScaleEffect), typeof(UIWindowSlideEffect), typeof(UIWindowRotateEffect));
-		Kit.Set(window.GetComponent<UIWindowSlideEffect>(), "units", UIWindowSlideEffect.UnitType.Pixel, "startOffset", 300f);
+		Program.Set(window.GetComponent<UIWindowSlideEffect>(), "units", UIWindowSlideEffect.UnitType.Pixel, "startOffset", 300f);
 		var rect = (RectTransform)window.transform;
 		canvas.SetActive(true);
 		Player.Frame();
@@ -114,8 +114,8 @@ public class WindowTests : GameTest {
 		Type[] effects = { typeof(UIWindowSlideEffect), typeof(UIWindowScaleEffect), typeof(UIWindowFadeEffect), typeof(UIWindowRotateEffect) };
 		first = Window("First", 1f, effects);
 		second = Window("Second", 1f, effects);
-		foreach (var window in new[] { first, second }) Kit.Set(window.GetComponent<UIWindowSlideEffect>(), "startOffset", 1f);
-		var group = Kit.Set(Kit.Node("Group", canvas.transform).AddComponent<T>(), "windows", new List<UIAnimatedWindow> { first, second });
+		foreach (var window in new[] { first, second }) Program.Set(window.GetComponent<UIWindowSlideEffect>(), "startOffset", 1f);
+		var group = Program.Set(Kit.Node("Group", canvas.transform).AddComponent<T>(), "windows", new List<UIAnimatedWindow> { first, second });
 		canvas.SetActive(true);
 		Player.Frame();
 		first.Show(0);
@@ -172,7 +172,7 @@ public class WindowTests : GameTest {
 	[Fact]
 	public void UIWindowGroup_StartsShownAndHidesTogether() {
 		UIAnimatedWindow a = Window("A", 0.5f, typeof(UIWindowFadeEffect)), b = Window("B", 0.5f, typeof(UIWindowScaleEffect));
-		var group = Kit.Set(Kit.Node("Group", canvas.transform).AddComponent<UIWindowGroup>(), "windows", new List<UIAnimatedWindow> { a, b }, "startMode", UIWindowGroup.StartMode.Show);
+		var group = Program.Set(Kit.Node("Group", canvas.transform).AddComponent<UIWindowGroup>(), "windows", new List<UIAnimatedWindow> { a, b }, "startMode", UIWindowGroup.StartMode.Show);
 		canvas.SetActive(true);
 		Player.Frame();
 		Assert.True(group.IsAnimating);
@@ -194,7 +194,7 @@ public class WindowTests : GameTest {
 		var go = Kit.Node("Modal", canvas.transform);
 		go.AddComponent<CanvasGroup>();
 		Button yes = TextButton("Yes", go.transform), cancel = TextButton("Cancel", go.transform);
-		var modal = Kit.Set(go.AddComponent<UIModalWindow>(), "yesButton", yes, "noButton", TextButton("No", go.transform), "cancelButton", cancel);
+		var modal = Program.Set(go.AddComponent<UIModalWindow>(), "yesButton", yes, "noButton", TextButton("No", go.transform), "cancelButton", cancel);
 		Player.FillReferences(modal);
 		canvas.SetActive(true);
 		Player.Frame();
@@ -203,7 +203,7 @@ public class WindowTests : GameTest {
 		string answer = null;
 		modal.Show("Quit?", () => answer = "yes", () => answer = "no");
 		modal.YesText = "Sure";
-		Assert.Equal("Quit?", ((Text)Kit.Get(modal, "question")).text);
+		Assert.Equal("Quit?", (Program.Get<Text>(modal, "question")).text);
 		Assert.Equal("Sure", yes.GetComponentInChildren<Text>().text);
 		Assert.False(cancel.gameObject.activeSelf);
 		Assert.Equal("", Player.Execute("click Canvas/Modal/No"));
@@ -211,9 +211,9 @@ public class WindowTests : GameTest {
 		Assert.False(modal.Window.IsVisible);
 
 		modal.Show("Look", Resources.Load<Sprite>("suspects/s1"), () => answer = "cancel");
-		Assert.True(((Transform)Kit.Get(modal, "imagesContainer")).gameObject.activeSelf);
-		Assert.Equal("s1", ((Image)Kit.Get(modal, "image")).sprite.name);
-		Assert.False(((RawImage)Kit.Get(modal, "rawImage")).gameObject.activeSelf);
+		Assert.True((Program.Get<Transform>(modal, "imagesContainer")).gameObject.activeSelf);
+		Assert.Equal("s1", (Program.Get<Image>(modal, "image")).sprite.name);
+		Assert.False((Program.Get<RawImage>(modal, "rawImage")).gameObject.activeSelf);
 		Assert.False(yes.gameObject.activeSelf);
 		Assert.Equal("", Player.Execute("click Canvas/Modal/Cancel"));
 		Assert.Equal("cancel", answer);

@@ -12,10 +12,7 @@ namespace RenderHeads.Media.AVProVideo {
 			RelativeToStreamingAssetsFolder
 		}
 
-		public FileLocation m_VideoLocation = FileLocation.RelativeToStreamingAssetsFolder;
 		public string m_VideoPath;
-		public bool m_AutoOpen = true;
-		public bool m_AutoStart = true;
 		public bool m_Loop;
 		public float m_Volume = 1f;
 		[SerializeField]
@@ -49,9 +46,7 @@ namespace RenderHeads.Media.AVProVideo {
 		// cannot be read or has no MP4 movie header fails with ErrorCode.LoadFailed.
 		public bool OpenVideoFromFile(FileLocation location, string path, bool autoPlay = true) {
 			CloseVideo();
-			m_VideoLocation = location;
 			m_VideoPath = path;
-			m_AutoStart = autoPlay;
 			if (string.IsNullOrEmpty(path)) return false;
 			return PlaybackState.Open(ResolvePath(location, path), autoPlay);
 		}
@@ -69,12 +64,6 @@ namespace RenderHeads.Media.AVProVideo {
 				default:
 					if (path.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) return new Uri(path).LocalPath;
 					return path;
-			}
-		}
-
-		private void Start() {
-			if (m_AutoOpen && !PlaybackState.Opened && !string.IsNullOrEmpty(m_VideoPath)) {
-				OpenVideoFromFile(m_VideoLocation, m_VideoPath, m_AutoStart);
 			}
 		}
 
@@ -103,10 +92,6 @@ namespace RenderHeads.Media.AVProVideo {
 
 			internal Playback(MediaPlayer player) {
 				this.player = player;
-			}
-
-			internal bool Opened {
-				get { return opened; }
 			}
 
 			internal bool Open(string file, bool autoPlay) {

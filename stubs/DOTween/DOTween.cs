@@ -31,9 +31,9 @@ namespace DG.Tweening {
 		}
 
 		// Kills every live tween with this target or id and returns how many.
-		public static int Kill(object targetOrId, bool complete = false) {
+		public static int Kill(object targetOrId) {
 			List<Tween> found = tweens.FindAll(t => t.isActive && Equals(t.target, targetOrId));
-			foreach (Tween t in found) t.Kill(complete);
+			foreach (Tween t in found) t.Kill();
 			return found.Count;
 		}
 

@@ -6,10 +6,7 @@ namespace DG.Tweening {
 		Linear,
 		InQuad,
 		OutQuad,
-		InOutQuad,
-		InExpo,
-		OutExpo,
-		InOutExpo
+		OutExpo
 	}
 
 	internal static class EaseCurve {
@@ -22,14 +19,8 @@ namespace DG.Tweening {
 					return t * t;
 				case Ease.OutQuad:
 					return 1f - (1f - t) * (1f - t);
-				case Ease.InOutQuad:
-					return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-				case Ease.InExpo:
-					return (float)Math.Pow(2, 10 * t - 10);
 				case Ease.OutExpo:
 					return 1f - (float)Math.Pow(2, -10 * t);
-				case Ease.InOutExpo:
-					return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;
 				default:
 					return t;
 			}

@@ -73,13 +73,6 @@ namespace DG.Tweening {
 
 		public void Kill(bool complete = false) {
 			if (!isActive) return;
-			if (complete && !isComplete) {
-				isPlaying = true;
-				delayElapsed = delay;
-				StartupOnce();
-				MoveTo(duration, true);
-				if (!isActive) return;
-			}
 			isActive = false;
 			isPlaying = false;
 			DOTween.Remove(this);

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Texture2D (Unity is not on this machine): an image of width x height pixels. The game's own
-// textures keep their pixels (SetPixels writes them, Apply hands them on to what is shown); a texture read from a PNG by
-// Resources has the file's real size.
+// textures keep the pixels SetPixels writes (nothing is drawn, so Apply has nothing to upload); a texture read from a
+// PNG by Resources has the file's real size.
 namespace UnityEngine {
 	public class Texture2D : Texture {
-		// The pixels as set, row by row from the bottom left, and the ones last applied (shown).
-		internal Color[] pixels;
-		internal Color[] shownPixels;
+		// The pixels as set, row by row from the bottom left.
+		Color[] pixels;
 
 		public Texture2D(int width, int height) {
 			pixelWidth = width;
@@ -18,7 +17,6 @@ namespace UnityEngine {
 		}
 
 		public void Apply() {
-			shownPixels = (Color[])pixels.Clone();
 		}
 
 		// The size from a PNG file's header (the IHDR chunk after the 8-byte signature); null when it is not a PNG.

@@ -35,10 +35,6 @@ namespace UnityEngine {
 			return children.ToArray().GetEnumerator();
 		}
 
-		public void SetParent(Transform parent) {
-			SetParent(parent, true);
-		}
-
 		/// <summary>Moves this object under parent (null: to the roots) as its last child. With
 		/// worldPositionStays the world position, rotation and scale are kept, otherwise the local ones.</summary>
 		public void SetParent(Transform parent, bool worldPositionStays) {

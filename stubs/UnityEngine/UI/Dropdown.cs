@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.Dropdown (Unity is not on this machine): a list of options and the index of
-// the chosen one, shown in the caption; choosing another invokes onValueChanged with its index.
+// the chosen one; choosing another invokes onValueChanged with its index.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -24,8 +24,6 @@ namespace UnityEngine.UI {
 		public class DropdownEvent : UnityEvent<int> { }
 
 		[SerializeField]
-		Text captionText_;
-		[SerializeField]
 		List<OptionData> options_ = new List<OptionData>();
 		[SerializeField]
 		int value_;
@@ -34,7 +32,7 @@ namespace UnityEngine.UI {
 
 		public List<OptionData> options {
 			get { return options_; }
-			set { options_ = value; RefreshShownValue(); }
+			set { options_ = value; }
 		}
 
 		public DropdownEvent onValueChanged {
@@ -48,25 +46,8 @@ namespace UnityEngine.UI {
 				if (index == value_)
 					return;
 				value_ = index;
-				RefreshShownValue();
 				onValueChanged_.Invoke(value_);
 			}
-		}
-
-		public void RefreshShownValue() {
-			if (captionText_ != null)
-				captionText_.text = value_ >= 0 && value_ < options_.Count ? options_[value_].text ?? "" : "";
-		}
-
-		public void AddOptions(List<string> options) {
-			foreach (string option in options)
-				options_.Add(new OptionData(option));
-			RefreshShownValue();
-		}
-
-		protected override void Start() {
-			base.Start();
-			RefreshShownValue();
 		}
 	}
 }

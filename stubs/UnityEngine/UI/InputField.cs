@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.UI.InputField (Unity is not on this machine): an editable text, cut to its
-// character limit and shown in its text component; every change invokes onValueChanged, and the end of an
-// edit (deactivation, deselection) invokes onEndEdit.
+// Stand-in for UnityEngine.UI.InputField (Unity is not on this machine): an editable text, shown in its
+// text component; every change invokes onValueChanged.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -10,21 +9,12 @@ namespace UnityEngine.UI {
 		[Serializable]
 		public class OnChangeEvent : UnityEvent<string> { }
 
-		[Serializable]
-		public class SubmitEvent : UnityEvent<string> { }
-
 		[SerializeField]
 		Text textComponent_;
-		[SerializeField]
-		Graphic placeholder_;
-		[SerializeField]
-		int characterLimit_;
 		[SerializeField]
 		string text_ = "";
 		[SerializeField]
 		OnChangeEvent onValueChanged_ = new OnChangeEvent();
-		[SerializeField]
-		SubmitEvent onEndEdit_ = new SubmitEvent();
 
 		bool focused;
 		// The engine takes the focus in the LateUpdate after ActivateInputField: isFocused shows it from the next frame.
@@ -38,8 +28,6 @@ namespace UnityEngine.UI {
 			get { return text_; }
 			set {
 				string input = value ?? "";
-				if (characterLimit_ > 0 && input.Length > characterLimit_)
-					input = input.Substring(0, characterLimit_);
 				if (input == text_)
 					return;
 				text_ = input;
@@ -55,8 +43,6 @@ namespace UnityEngine.UI {
 		void UpdateLabel() {
 			if (textComponent_ != null)
 				textComponent_.text = text_;
-			if (placeholder_ != null)
-				placeholder_.enabled = string.IsNullOrEmpty(text_);
 		}
 
 		public void ActivateInputField() {
@@ -70,10 +56,7 @@ namespace UnityEngine.UI {
 		}
 
 		public void DeactivateInputField() {
-			if (!focused)
-				return;
 			focused = false;
-			onEndEdit_.Invoke(text_);
 		}
 
 		public override void OnSelect(BaseEventData eventData) {

@@ -2,8 +2,6 @@
 // under its viewport by dragging and scrolling, on the enabled axes, kept inside the viewport's bounds;
 // the content glides on with its velocity after a drag when inertia is on; normalized positions from 0 to 1
 // map the content's hidden part; optional scrollbars follow and drive the position.
-using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
@@ -12,9 +10,6 @@ namespace UnityEngine.UI {
 	}
 
 	public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler {
-		[Serializable]
-		public class ScrollRectEvent : UnityEvent<Vector2> { }
-
 		[SerializeField]
 		RectTransform content_;
 		[SerializeField]
@@ -33,8 +28,6 @@ namespace UnityEngine.UI {
 		Scrollbar horizontalScrollbar_;
 		[SerializeField]
 		Scrollbar verticalScrollbar_;
-		[SerializeField]
-		ScrollRectEvent onValueChanged_ = new ScrollRectEvent();
 
 		Vector2 velocity_;
 		bool dragging;
@@ -271,10 +264,7 @@ namespace UnityEngine.UI {
 			}
 			Clamp();
 			UpdateScrollbars();
-			if (content_.anchoredPosition != previousPosition) {
-				onValueChanged_.Invoke(normalizedPosition);
-				previousPosition = content_.anchoredPosition;
-			}
+			previousPosition = content_.anchoredPosition;
 		}
 
 		protected override void OnEnable() {
