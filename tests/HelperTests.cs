@@ -131,7 +131,7 @@ public class HelperTests : GameTest {
 		Player.FillReferences(glass);
 		root.SetActive(true);
 		var camera = Program.Get<Camera>(glass, "zoomCamera");
-		Assert.Same(camera.targetTexture, (Program.Get<RawImage>(glass, "rawImage")).texture);
+		Assert.Same(camera.targetTexture, Program.Get<RawImage>(glass, "rawImage").texture);
 		Assert.Equal(64, camera.targetTexture.width);
 		Assert.Equal(0.25f, camera.orthographicSize);
 		Player.Frame();

@@ -129,7 +129,7 @@ public class ListTests : GameTest {
 		BetterScrollRectCursorManager cursors;
 		BetterScrollRect scroll = Scroll(out adapter, out cursors);
 		var dropped = new List<RowDrop>();
-		(Program.Get<PooleableBehaviour>(cursors, "dropPool")).OnItemRetrieved += (s, go) => dropped.Add(go.GetComponent<RowDrop>());
+		Program.Get<PooleableBehaviour>(cursors, "dropPool").OnItemRetrieved += (s, go) => dropped.Add(go.GetComponent<RowDrop>());
 		var corners = new Vector3[4];
 		((RectTransform)adapter.GetView(0).transform).GetWorldCorners(corners);
 
@@ -137,7 +137,7 @@ public class ListTests : GameTest {
 		RowDrop drop = dropped.Single();
 		Assert.Same(rows[0], drop.Data);
 		Assert.Equal((corners[0].y + corners[2].y) / 2 - 500, drop.transform.localPosition.y, 2);
-		Assert.Equal(0, (Program.Get<PooleableBehaviour>(cursors, "cursorPool")).UsedItemCount);
+		Assert.Equal(0, Program.Get<PooleableBehaviour>(cursors, "cursorPool").UsedItemCount);
 		Assert.True(scroll.IsEnabled);
 
 		Assert.Equal("", Player.Execute("drag Canvas/Scroll/Viewport/Content/Item(Clone) 0 10"));

@@ -37,7 +37,7 @@ public class PickerTests : GameTest {
 	}
 
 	static string Label(Component owner, string field) {
-		return (Program.Get<Text>(owner, field)).text;
+		return Program.Get<Text>(owner, field).text;
 	}
 
 	[Fact]
@@ -88,8 +88,8 @@ public class PickerTests : GameTest {
 		Click("Birthday");
 		Assert.Equal(new DateTime(2001, 12, 31), picker.Value);
 		Assert.Equal(new[] { "31", "12", "2001" }, new[] { Label(day, "label"), Label(month, "label"), Label(Program.Get<Component>(picker, "yearPicker"), "label") });
-		Assert.False((Program.Get<Button>(day, "nextButton")).interactable);
-		Assert.True((Program.Get<Button>(day, "prevButton")).interactable);
+		Assert.False(Program.Get<Button>(day, "nextButton").interactable);
+		Assert.True(Program.Get<Button>(day, "prevButton").interactable);
 		Click("Date/Day/prevButton");
 		Assert.Equal(new DateTime(2001, 12, 30), picker.Value);
 		Assert.True(picker.ValidateMinDate() && picker.ValidateMaxDate());

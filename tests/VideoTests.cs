@@ -30,7 +30,7 @@ public class VideoTests : GameTest {
 	}
 
 	static float Progress {
-		get { return (Program.Get<RectTransform>(MediaPlayer, "progressRect")).anchorMax.x; }
+		get { return Program.Get<RectTransform>(MediaPlayer, "progressRect").anchorMax.x; }
 	}
 
 	void StartPastTheForm() {
@@ -114,7 +114,7 @@ public class VideoTests : GameTest {
 		MediaPlayer.VideoController.OnVideoCuePoint += (sender, cuePoint) => fired.Add(cuePoint.Id + "@" + sender.Time.SecondsToMMSS());
 		Player.Execute("click " + Menu + "Trailer");
 
-		var marker = (Program.Get<PooleableBehaviour>(MediaPlayer, "cuepointsPool")).GetUsedItems<RectTransform>().Single();
+		var marker = Program.Get<PooleableBehaviour>(MediaPlayer, "cuepointsPool").GetUsedItems<RectTransform>().Single();
 		Assert.Equal(0.5f, marker.anchorMin.x);
 		Player.Execute("wait 4");
 		Assert.Equal(new[] { "title@00:03" }, fired);

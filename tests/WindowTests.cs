@@ -203,7 +203,7 @@ public class WindowTests : GameTest {
 		string answer = null;
 		modal.Show("Quit?", () => answer = "yes", () => answer = "no");
 		modal.YesText = "Sure";
-		Assert.Equal("Quit?", (Program.Get<Text>(modal, "question")).text);
+		Assert.Equal("Quit?", Program.Get<Text>(modal, "question").text);
 		Assert.Equal("Sure", yes.GetComponentInChildren<Text>().text);
 		Assert.False(cancel.gameObject.activeSelf);
 		Assert.Equal("", Player.Execute("click Canvas/Modal/No"));
@@ -211,9 +211,9 @@ public class WindowTests : GameTest {
 		Assert.False(modal.Window.IsVisible);
 
 		modal.Show("Look", Resources.Load<Sprite>("suspects/s1"), () => answer = "cancel");
-		Assert.True((Program.Get<Transform>(modal, "imagesContainer")).gameObject.activeSelf);
-		Assert.Equal("s1", (Program.Get<Image>(modal, "image")).sprite.name);
-		Assert.False((Program.Get<RawImage>(modal, "rawImage")).gameObject.activeSelf);
+		Assert.True(Program.Get<Transform>(modal, "imagesContainer").gameObject.activeSelf);
+		Assert.Equal("s1", Program.Get<Image>(modal, "image").sprite.name);
+		Assert.False(Program.Get<RawImage>(modal, "rawImage").gameObject.activeSelf);
 		Assert.False(yes.gameObject.activeSelf);
 		Assert.Equal("", Player.Execute("click Canvas/Modal/Cancel"));
 		Assert.Equal("cancel", answer);

@@ -1,19 +1,14 @@
-// Stand-in for UnityEngine.Texture2D (Unity is not on this machine): an image of width x height pixels. The game's own
-// textures keep the pixels SetPixels writes (nothing is drawn, so Apply has nothing to upload); a texture read from a
-// PNG by Resources has the file's real size.
+// Stand-in for UnityEngine.Texture2D (Unity is not on this machine): an image of width x height pixels. Nothing is drawn,
+// so the pixels the game's own textures set and apply are not kept; a texture read from a PNG by Resources has the
+// file's real size.
 namespace UnityEngine {
 	public class Texture2D : Texture {
-		// The pixels as set, row by row from the bottom left.
-		Color[] pixels;
-
 		public Texture2D(int width, int height) {
 			pixelWidth = width;
 			pixelHeight = height;
-			pixels = new Color[width * height];
 		}
 
 		public void SetPixels(Color[] colors) {
-			System.Array.Copy(colors, pixels, pixels.Length);
 		}
 
 		public void Apply() {
