@@ -7,6 +7,8 @@ public class AccessibleText : MonoBehaviour {
     private Text text;
 
     private int defaultFontSize;
+    private AccessibilityController.FontSizeHandler fontSizeChanged;
+    private LoaderHandler loadCompleted;
 
     private void Awake() {
         text = GetComponent<Text>();
@@ -14,13 +16,20 @@ public class AccessibleText : MonoBehaviour {
     }
 
     private void Start() {
-        AccessibilityController.GetInstance().OnFontSizeChanged += (units) => {
+        AccessibilityController.GetInstance().OnFontSizeChanged += fontSizeChanged = (units) => {
             Recalculate(units);
         };
 
-        AccessibilityController.GetInstance().OnLoadCompleted += (sender) => {
+        AccessibilityController.GetInstance().OnLoadCompleted += loadCompleted = (sender) => {
             Recalculate(AccessibilityController.GetInstance().FontSizeUnitsWithFactorIncrement);
         };
+    }
+
+    private void OnDestroy() {
+        if (AccessibilityController.GetInstance()) {
+            AccessibilityController.GetInstance().OnFontSizeChanged -= fontSizeChanged;
+            AccessibilityController.GetInstance().OnLoadCompleted -= loadCompleted;
+        }
     }
 
     private void Recalculate(int units) {

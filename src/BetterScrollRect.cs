@@ -323,7 +323,7 @@ public class BetterScrollRect : ScrollRect
         {
             endIndex = Mathf.Min(endIndex + 1, adapter.DataCount - 1);
         }
-        startIndex = endIndex - (adapter.ChildCount - 1);
+        startIndex = (endIndex - (adapter.ChildCount - 1) + adapter.DataCount) % adapter.DataCount;
 
         if (oldStart == startIndex && oldEnd == endIndex)
         {

@@ -18,6 +18,8 @@ public class CharacterInfo : MonoBehaviour {
 	[SerializeField] private string id;
 	[SerializeField] private Component component;
 	private Text label;
+	private LocaleManager.CultureHandler cultureChanged;
+	private LoaderHandler loadCompleted;
 
 	private string Text {
 		get {
@@ -43,15 +45,20 @@ public class CharacterInfo : MonoBehaviour {
 	}
 
 	private void Start() {
-		DataLoader<LocaleManager, LocaleData>.GetInstance().OnCultureChanged += (LocaleManager sender, CultureInfo cultureInfo) => {
+		DataLoader<LocaleManager, LocaleData>.GetInstance().OnCultureChanged += cultureChanged = (LocaleManager sender, CultureInfo cultureInfo) => {
 			// Characters is not ready before loading ends, so earlier culture changes are ignored;
 			// OnLoadCompleted handles the first fill.
 			if (!Controller<AppLogic>.GetInstance().Loaded) return;
 			label.text = this.Text;
 		};
 
-		Controller<AppLogic>.GetInstance().OnLoadCompleted += (ILoader sender) => {
+		Controller<AppLogic>.GetInstance().OnLoadCompleted += loadCompleted = (ILoader sender) => {
 			label.text = this.Text;
 		};
+	}
+
+	private void OnDestroy() {
+		if (DataLoader<LocaleManager, LocaleData>.GetInstance()) DataLoader<LocaleManager, LocaleData>.GetInstance().OnCultureChanged -= cultureChanged;
+		if (Controller<AppLogic>.GetInstance()) Controller<AppLogic>.GetInstance().OnLoadCompleted -= loadCompleted;
 	}
 }

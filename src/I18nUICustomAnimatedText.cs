@@ -23,6 +23,14 @@ public class I18nUICustomAnimatedText : MonoBehaviour
         fader.Init(i18nString[LocaleManager.GetInstance().CurrentCulture]);
     }
 
+    private void OnDestroy()
+    {
+        if (LocaleManager.GetInstance())
+        {
+            LocaleManager.GetInstance().OnCultureChanged -= CultureChanged;
+        }
+    }
+
     private void CultureChanged(LocaleManager sender, CultureInfo currentCulture)
     {
         if (i18nString != null)

@@ -255,9 +255,9 @@ public static class UIAnimatedWindowExtensions
         switch ( pivot )
         {
             case UIWindowEffect.Pivot.Top:
-                return 0;
-            case UIWindowEffect.Pivot.Bottom:
                 return 1;
+            case UIWindowEffect.Pivot.Bottom:
+                return 0;
             default:
                 return 0.5f;
         }

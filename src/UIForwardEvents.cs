@@ -61,7 +61,7 @@ public class UIForwardEvents : MonoBehaviour
 			}
 
 			EventTrigger.TriggerEvent triggerEvent = new EventTrigger.TriggerEvent();
-			targets.ForEach (t => {
+			targets.FindAll (t => t == element).ForEach (t => {
 				triggerEvent.AddListener((baseEventData) => {TriggerCallback(t.Target, trigger, baseEventData);});
 			});
 

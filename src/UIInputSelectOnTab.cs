@@ -39,6 +39,11 @@ public class UIInputSelectOnTab : MonoBehaviour
         inputGroups[groupName] = inputGroups[groupName].OrderBy(i => i.tabIndex).ToList();
     }
 
+    private void OnDestroy()
+    {
+        inputGroups[groupName].Remove(this);
+    }
+
     private void Update()
     {
         if(inputField.isFocused && Input.GetKeyDown(keyCode))

@@ -218,7 +218,7 @@ public class UIWindow : MonoBehaviour {
 	}
 
 	protected virtual void Start () {
-		if (!startsVisible && !disableOnHidden) {
+		if (!startsVisible && disableOnHidden) {
 			target.SetActive(false);
 		}
 		CallInitHandler();

@@ -70,13 +70,13 @@ public class ListTests : GameTest {
 		Assert.Equal(0, adapter.DataCount);
 	}
 
-	BetterScrollRect Scroll(out FilteredListAdapter<Row> adapter, out BetterScrollRectCursorManager cursors) {
+	BetterScrollRect Scroll(out FilteredListAdapter<Row> adapter, out BetterScrollRectCursorManager cursors, bool loop = false) {
 		var scroll = Kit.Node("Scroll", canvas.transform);
 		var viewport = Kit.Node("Viewport", scroll.transform);
 		var content = Kit.Node("Content", viewport.transform);
 		content.AddComponent<VerticalLayoutGroup>();
 		content.AddComponent<ContentSizeFitter>().verticalFit = ContentSizeFitter.FitMode.PreferredSize;
-		var rect = Program.Set(scroll.AddComponent<BetterScrollRect>(), "content_", content.transform, "viewport_", viewport.transform, "horizontal_", false, "itemPool", Pool<RowItem>("Item", content.transform));
+		var rect = Program.Set(scroll.AddComponent<BetterScrollRect>(), "content_", content.transform, "viewport_", viewport.transform, "horizontal_", false, "itemPool", Pool<RowItem>("Item", content.transform), "loop", loop);
 		cursors = Program.Set(scroll.AddComponent<BetterScrollRectCursorManager>(), "cursorPool", Pool<RowCursor>("Cursor", canvas.transform), "dropPool", Pool<RowDrop>("Drop", canvas.transform));
 		canvas.SetActive(true);
 		adapter = new FilteredListAdapter<Row>(content.transform, rows);
@@ -121,6 +121,22 @@ public class ListTests : GameTest {
 		}
 		scroll.OnEndDrag(data);
 		Assert.Equal(new[] { 5, 6, 7, 8, 9 }, Shown(adapter));
+	}
+
+	[Fact]
+	public void BetterScrollRect_InLoopModeScrollsPastTheEndAndBack() {
+		FilteredListAdapter<Row> adapter;
+		BetterScrollRectCursorManager cursors;
+		BetterScrollRect scroll = Scroll(out adapter, out cursors, true);
+		var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+		scroll.OnBeginDrag(data);
+		foreach (int y in Enumerable.Range(1, 150).Concat(Enumerable.Range(50, 100).Reverse())) {
+			data.position = new Vector2(0, 2 * y);
+			scroll.OnDrag(data);
+			Player.Frame();
+		}
+		int[] shown = Shown(adapter);
+		Assert.Equal(Enumerable.Range(shown[0], 5).Select(n => n % 10), shown);
 	}
 
 	[Fact]

@@ -144,7 +144,8 @@ public class PickerTests : GameTest {
 		canvas.SetActive(true);
 		inputs[1].ActivateInputField();
 		Player.Frame();
-		foreach (string expected in new[] { "Input1", "Input2", "Input0" }) {
+		foreach (string expected in new[] { "Input1", "Input2", "Input0", "Input1", "Input0" }) {
+			if (expected == "Input0") UnityEngine.Object.Destroy(inputs[2].gameObject);
 			Kit.Press(KeyCode.Tab);
 			Player.Frame();
 			Player.Frame();
@@ -159,12 +160,16 @@ public class PickerTests : GameTest {
 		Program.Set(receiver.AddComponent<UIButtonActivate>(), "target", lamp, "toggleMode", true);
 		var element = new UIForwardEvents.TargetElement(receiver);
 		element.Triggers.Add(EventTriggerType.PointerClick);
-		var forward = Program.Set(Kit.Node("Sender", canvas.transform).AddComponent<UIForwardEvents>(), "targets", new List<UIForwardEvents.TargetElement> { element });
+		var hover = Kit.Node("Hover", canvas.transform);
+		var other = new UIForwardEvents.TargetElement(Program.Set(Kit.Node("Other", canvas.transform).AddComponent<UIButtonActivate>(), "target", hover, "toggleMode", true).gameObject);
+		other.Triggers.Add(EventTriggerType.PointerEnter);
+		var forward = Program.Set(Kit.Node("Sender", canvas.transform).AddComponent<UIForwardEvents>(), "targets", new List<UIForwardEvents.TargetElement> { element, other });
 		canvas.SetActive(true);
 		Player.Frame();
 
 		Click("Sender");
 		Assert.False(lamp.activeSelf);
+		Assert.True(hover.activeSelf);
 		forward.RemoveTrigger(receiver, EventTriggerType.PointerClick);
 		Click("Sender");
 		Assert.False(lamp.activeSelf);

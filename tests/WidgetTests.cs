@@ -105,6 +105,11 @@ public class WidgetTests : GameTest {
 		Player.RunSeconds(1.4f);
 		Assert.Equal("C", text.text);
 		Assert.Equal(1f, text.color.a);
+		Object.Destroy(custom.gameObject);
+		Player.Frame();
+		locale.CurrentCulture = new CultureInfo("es-ES");
+		Player.RunSeconds(1.6f);
+		Assert.Equal("C", text.text);
 	}
 
 	[Fact]
@@ -123,6 +128,10 @@ public class WidgetTests : GameTest {
 		Assert.Equal(2, SettingsController.GetInstance().GetValue(AccessibilityController.fontSizeUnitsIncrementKey, 0));
 		AccessibilityController.GetInstance().FontSizeUnitsIncrement = 0;
 		Assert.Equal(20, text.fontSize);
+		Object.Destroy(text.gameObject);
+		Player.Frame();
+		AccessibilityController.GetInstance().FontSizeUnitsIncrement = 5;
+		Assert.Equal(20, text.fontSize);
 	}
 
 	[Fact]
@@ -133,6 +142,10 @@ public class WidgetTests : GameTest {
 		Text label = info.GetComponent<Text>();
 		Assert.Equal("Detective jefe", label.text);
 		LocaleManager.GetInstance().CurrentCultureIndex = 1;
+		Assert.Equal("Chief detective", label.text);
+		Object.Destroy(info.gameObject);
+		Player.Frame();
+		LocaleManager.GetInstance().CurrentCultureIndex = 0;
 		Assert.Equal("Chief detective", label.text);
 	}
 }

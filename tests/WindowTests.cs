@@ -46,6 +46,7 @@ public class WindowTests : GameTest {
 		canvas.SetActive(true);
 		Player.Frame();
 		Assert.True(window.Initialized);
+		Assert.False(target.activeSelf);
 
 		window.Show();
 		Assert.True(target.activeSelf);
@@ -153,6 +154,8 @@ public class WindowTests : GameTest {
 		Assert.Equal(1f, ((RectTransform)second.transform).pivot.x);
 		Assert.Equal(0f, Angle(second.transform.localRotation.eulerAngles.y), 2);
 		Assert.Equal(90f, Angle(first.transform.localRotation.eulerAngles.y), 2);
+		second.FlipTop(first);
+		Assert.Equal(1f, ((RectTransform)first.transform).pivot.y);
 	}
 
 	[Fact]
