@@ -167,6 +167,11 @@ public class BetterScrollRect : ScrollRect
 
     public override void OnScroll(PointerEventData data)
     {
+        if (!isEnabled)
+        {
+            return;
+        }
+
         base.OnScroll(data);
         isScrolling = true;
         scrollEvent = data;

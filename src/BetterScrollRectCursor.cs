@@ -19,7 +19,7 @@ public abstract class BetterScrollRectCursor<T, U> : BetterScrollRectBaseCursor,
 
     public bool CompareData(U data)
     {
-        return this.Data.Equals(data);
+        return object.Equals(Data, data);
     }
 
     protected override void CreateItem(PointerEventData eventData)

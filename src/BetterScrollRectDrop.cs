@@ -23,6 +23,6 @@ public abstract class BetterScrollRectDrop<T> : MonoBehaviour, IBaseData, IData<
 
     public bool CompareData(T data)
     {
-        return this.Data.Equals(data);
+        return object.Equals(Data, data);
     }
 }

@@ -135,6 +135,7 @@ public class GenericPool<T> : UnityEngine.Object, IPool<T>  where T: UnityEngine
     
     protected virtual void Instantiated (T copy)
     {
+        CallInstantiated (copy);
     }
     
     protected void CallInstantiated (T go)

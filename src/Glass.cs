@@ -27,6 +27,11 @@ public class Glass : MonoBehaviour
 		viewport = GetComponent<RectTransform>();
 	}
 
+	private void OnDestroy()
+	{
+		Destroy(renderTexture);
+	}
+
 	private void Update ()
 	{
 		inertia.Update ();

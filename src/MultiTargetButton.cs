@@ -52,7 +52,7 @@ public class MultiTargetButton : Button
 
 	private void ColorTween (Color targetColor, bool instant)
 	{
-		if (!targetGraphic)
+		if (targetGraphics == null)
 			return;
 		
 		foreach (var targetGraphic in targetGraphics)

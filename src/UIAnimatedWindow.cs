@@ -226,7 +226,7 @@ public class UIAnimatedWindow : UIWindow
 
         defaultStateInitialized = true;
 
-        currentWindow = null;
+        if ( currentWindow == this ) currentWindow = null;
 
         ToggleCanvasGroup(false);
 

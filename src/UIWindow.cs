@@ -235,7 +235,7 @@ public class UIWindow : MonoBehaviour {
 	}
 
 	public virtual void Hide () {
-		currentWindow = null;
+		if (currentWindow == this) currentWindow = null;
 		isVisible = false;
 		if (disableOnHidden) {
 			target.SetActive(false);
