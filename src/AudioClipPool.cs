@@ -8,6 +8,8 @@ public class AudioClipPool : PooleableBaseBehaviour
     [SerializeField]
     AudioClip audioClip;
 
+    Dictionary<AudioSource, Coroutine> waits = new Dictionary<AudioSource, Coroutine>();
+
     protected override void InitializePool ()
     {
         GameObject go = new GameObject();
@@ -47,6 +49,8 @@ public class AudioClipPool : PooleableBaseBehaviour
     
     public virtual void Return (AudioSource item)
     {
+        if (waits.ContainsKey(item)) StopCoroutine(waits[item]);
+        waits.Remove(item);
         item.Stop();
         DoReturn(item.gameObject);
     }
@@ -54,7 +58,7 @@ public class AudioClipPool : PooleableBaseBehaviour
 
     public void WaitAudioAndReturn (AudioSource audioSource, Action callback = null)
     {
-        StartCoroutine(DoWaitAudioAndReturn(audioSource, callback));
+        waits[audioSource] = StartCoroutine(DoWaitAudioAndReturn(audioSource, callback));
     }
 
     IEnumerator DoWaitAudioAndReturn (AudioSource audioSource, Action callback)

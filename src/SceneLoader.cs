@@ -2,8 +2,8 @@
  * Wraps SceneManager loads and unloads, by build index or by name, and raises started, progress
  * and completed events around them. Each public call first records the target index or name, then
  * raises its started event, then hands off to SceneManager. Async loads poll their AsyncOperation
- * once per frame to report progress and then raise completion. The sceneLoaded subscription made
- * in Awake clears the recorded target and raises completion for any scene that finishes loading.
+ * once per frame to report progress. The sceneLoaded subscription made in Awake, dropped in
+ * OnDestroy, clears the recorded target and raises completion for any scene that finishes loading.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +27,7 @@ public class SceneLoader : MonoBehaviour
     /// -1 means no index is recorded, so progress falls back to the recorded name.
     /// </summary>
     private int currentLoadingLevelIndex = -1;
+    private UnityAction<UnityEngine.SceneManagement.Scene, LoadSceneMode> sceneLoaded;
 
     private float progress {
         get {
@@ -45,11 +46,15 @@ public class SceneLoader : MonoBehaviour
     private void Awake() {
         // The handler fires for every scene loaded while subscribed, including loads not started
         // through this component.
-        SceneManager.sceneLoaded += (UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode) => {
+        SceneManager.sceneLoaded += sceneLoaded = (UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode) => {
             currentLoadingLevelIndex = -1;
             currentLoadingLevelName = string.Empty;
             CallLoadLevelCompleted();
         };
+    }
+
+    private void OnDestroy() {
+        SceneManager.sceneLoaded -= sceneLoaded;
     }
 
     public void LoadLevel(int index, LoadSceneMode mode) {
@@ -80,13 +85,11 @@ public class SceneLoader : MonoBehaviour
 
     private IEnumerator CheckLoad(AsyncOperation op) {
         // Listeners get one progress report per frame, taken from AsyncOperation.progress, until
-        // isDone turns true.
+        // isDone turns true; completion comes from the sceneLoaded handler.
         while (!op.isDone) {
             CallLoadLevelProgress(op.progress);
             yield return null;
         }
-
-        CallLoadLevelCompleted();
     }
 
     public void UnloadLevel(int index) {

@@ -42,11 +42,11 @@ public class SpriteAnimation : GraphicAnimation {
 
     protected override void Play(bool reverse, bool reset = true, bool applyTexture = true)
     {
+        list = new List<Sprite>(sprites);
         if (reverse) {
-            sprites.Reverse();
+            list.Reverse();
         }
 
-        list = sprites;
         base.Play(reverse, reset, applyTexture);
     }
 

@@ -51,11 +51,11 @@ public class TextureAnimation : GraphicAnimation
 
     protected override void Play(bool reverse, bool reset = true, bool applyTexture = true)
     {
+        list = new List<Texture2D>(textures);
         if (reverse) {
-            textures.Reverse();
+            list.Reverse();
         }
 
-        list = textures;
         base.Play(reverse, reset, applyTexture);
     }
 

@@ -41,7 +41,7 @@ public class UIVideo : UIBaseScreen
         this.mediaPlayer.VideoController.OnVideoLoaded -= OnVideoLoaded;
         this.mediaPlayer.VideoController.OnVideoLoaded += OnVideoLoaded;
 
-        // A copy, since the controller writes the extension into the path it is given
+        // A copy, since the path is joined to the videos folder here
         var video = data.Clone();
         video.Path = System.IO.Path.Combine(DataLoader<Config, ConfigData>.GetInstance().Path(R.Path.videos, false), data.Path);
 
@@ -50,7 +50,6 @@ public class UIVideo : UIBaseScreen
 
     private void OnVideoLoaded(VideoLoaderController sender)
     {
-        // A failed load raises OnVideoLoadError and then OnVideoLoaded
         if (sender.IsLoaded) sender.Play();
     }
 }

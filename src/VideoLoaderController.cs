@@ -50,8 +50,8 @@ public class VideoLoaderController : MonoBehaviour, IDisposable, IVideoLoader {
     /// </summary>
     private bool wasPlaying;
     /// <summary>
-    /// Set by back-end completion or End and polled by WaitVideo. Stop and Dispose clear it, so a
-    /// later Play does not end at once.
+    /// Set by back-end completion or End and polled by WaitVideo. Stop, Load and Dispose clear it,
+    /// so a later Play does not end at once.
     /// </summary>
     private bool hasEnded;
 
@@ -197,8 +197,9 @@ public class VideoLoaderController : MonoBehaviour, IDisposable, IVideoLoader {
 
     public void Load(VideoData.LocationType location, VideoData videoData) {
         // Cancels any unfinished DoLoad and also a running WaitVideo, since both are coroutines on
-        // this component.
+        // this component; an end the cancelled watcher did not see yet is dropped with it.
         StopAllCoroutines();
+        hasEnded = false;
         StartCoroutine(DoLoad(location, videoData));
     }
 
@@ -210,20 +211,19 @@ public class VideoLoaderController : MonoBehaviour, IDisposable, IVideoLoader {
         if (OnVideoLoadStarted != null)
             OnVideoLoadStarted(this);
         // Fills a {0} placeholder with the extension, so intro.{0} becomes intro.mp4. This writes
-        // to the caller's object, not the clone, and any other brace in the path makes
+        // to the clone, not the caller's object, and any other brace in the path makes
         // string.Format throw.
-        videoData.Path = string.Format(videoData.Path, "mp4");
-        videoLoader.Load(location, videoData);
-        // Breaking on an error still reaches the lines below, so OnVideoLoaded follows
-        // OnVideoLoadError; listeners must check Error or IsLoaded.
+        this.videoData.Path = string.Format(videoData.Path, "mp4");
+        videoLoader.Load(location, this.videoData);
+        // An error ends the load there, so OnVideoLoaded does not follow OnVideoLoadError.
         while (!videoLoader.IsLoaded) {
             if (!string.IsNullOrEmpty(videoLoader.Error)) {
                 Debug.LogError("[VideoPlayer] Load error: " + videoLoader.Error);
-                Debug.LogError("[VideoPlayer] Video path: " + videoData.Path);
+                Debug.LogError("[VideoPlayer] Video path: " + this.videoData.Path);
                 if (OnVideoLoadError != null) {
                     OnVideoLoadError(this);
                 }
-                break;
+                yield break;
             }
             if (OnVideoLoading != null)
                 OnVideoLoading(this);
@@ -260,6 +260,7 @@ public class VideoLoaderController : MonoBehaviour, IDisposable, IVideoLoader {
             OnVideoResumed(this);
     }
     public void Stop() {
+        StopCoroutine("WaitVideo");
         wasPlaying = false;
         hasEnded = false;
         videoLoader.Stop();

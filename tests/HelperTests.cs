@@ -74,6 +74,23 @@ public class HelperTests : GameTest {
 	}
 
 	[Fact]
+	public void SpriteAndTextureAnimations_PlayInReverseEachTimeAndKeepTheGivenList() {
+		List<Sprite> sprites = new[] { "s1", "s2" }.Select(s => Resources.Load<Sprite>("suspects/" + s)).ToList();
+		var textures = new List<Texture2D> { new Texture2D(1, 1), new Texture2D(2, 2) };
+		var sprite = Add<SpriteAnimation>("Walk", "autoPlay", false);
+		var image = sprite.gameObject.AddComponent<Image>();
+		var texture = Add<TextureAnimation>("Glow", "autoPlay", false);
+		var raw = texture.gameObject.AddComponent<RawImage>();
+		root.SetActive(true);
+		for (int i = 0; i < 2; i++) {
+			sprite.Play(sprites, true);
+			texture.Play(textures, true);
+			Assert.Same(sprites[1], image.sprite);
+			Assert.Same(textures[1], raw.texture);
+		}
+	}
+
+	[Fact]
 	public void SceneObjectAnimation_PlaysForwardThenBackwardUntilDisabled() {
 		var animation = Add<Animation>("Door");
 		animation.clip = new AnimationClip { name = "open", length = 1f };

@@ -131,4 +131,15 @@ public class PoolTests : GameTest {
 		Player.RunSeconds(1f);
 		Assert.Equal(1, pool.UsedItemCount);
 	}
+
+	[Fact]
+	public void AudioClipPool_AnEarlyReturnCancelsTheWaitingReturn() {
+		var root = Kit.Node("Root", null, false);
+		var pool = Program.Set(Kit.Node("Sounds", root.transform).AddComponent<AudioClipPool>(), "audioClip", Resources.Load<AudioClip>("sounds/click"), "initialSize", 1);
+		root.SetActive(true);
+		pool.Return(pool.Get());
+		AudioSource again = pool.Get(true, false);
+		Player.RunSeconds(0.6f);
+		Assert.Equal(1, pool.UsedItemCount);
+	}
 }

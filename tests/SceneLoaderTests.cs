@@ -35,4 +35,16 @@ public class SceneLoaderTests : GameTest {
 		Assert.Equal(progress.OrderBy(p => p), progress);
 		Assert.True(events.IndexOf("completed") > events.LastIndexOf("progress"));
 	}
+
+	[Fact]
+	public void AnAsyncLoadCompletesOnceAndADestroyedLoaderNoMore() {
+		loader.LoadLevelAsync("reception", LoadSceneMode.Additive);
+		Player.RunSeconds(0.5f);
+		Assert.Single(events, "completed");
+		Object.Destroy(loader.gameObject);
+		Player.Frame();
+		SceneManager.LoadScene("office", LoadSceneMode.Additive);
+		Player.Frame();
+		Assert.Single(events, "completed");
+	}
 }

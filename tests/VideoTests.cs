@@ -127,6 +127,23 @@ public class VideoTests : GameTest {
 	}
 
 	[Fact]
+	public void PlayAfterStopOrAfterAnEndBeforeTheLoadWatchesTheClipOnce() {
+		StartPastTheForm();
+		Player.Execute("click " + Menu + "Trailer");
+		Player.Execute("click " + Video + "Stop");
+		Player.Execute("click " + Video + "Play");
+		int progress = 0;
+		MediaPlayer.VideoController.OnVideoProgress += s => progress++;
+		Player.Execute("wait 1");
+		Assert.Equal(30, progress);
+
+		MediaPlayer.VideoController.End();
+		Controller<InterfaceManager>.GetInstance().GetScreen<UIVideo>().Show(Controller<AppLogic>.GetInstance().Data.GetVideo("trailer"));
+		Player.Execute("wait 1");
+		Assert.Contains("window " + Screens + "Video", Player.Execute("screen"));
+	}
+
+	[Fact]
 	public void AClipThatCannotLoadSaysVideoError() {
 		StartPastTheForm();
 		Controller<AppLogic>.GetInstance().Data.GetVideo("trailer").Path = "missing.{0}";
