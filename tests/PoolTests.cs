@@ -138,7 +138,7 @@ public class PoolTests : GameTest {
 		var pool = Program.Set(Kit.Node("Sounds", root.transform).AddComponent<AudioClipPool>(), "audioClip", Resources.Load<AudioClip>("sounds/click"), "initialSize", 1);
 		root.SetActive(true);
 		pool.Return(pool.Get());
-		AudioSource again = pool.Get(true, false);
+		pool.Get(true, false);
 		Player.RunSeconds(0.6f);
 		Assert.Equal(1, pool.UsedItemCount);
 	}
