@@ -2,8 +2,9 @@
  * Wraps SceneManager loads and unloads, by build index or by name, and raises started, progress
  * and completed events around them. Each public call first records the target index or name, then
  * raises its started event, then hands off to SceneManager. Async loads poll their AsyncOperation
- * once per frame to report progress. The sceneLoaded subscription made in Awake, dropped in
- * OnDestroy, clears the recorded target and raises completion for any scene that finishes loading.
+ * once per frame to report progress and then raise completion, unless the sceneLoaded handler has.
+ * The sceneLoaded subscription made in Awake, dropped in OnDestroy, clears the recorded target
+ * and raises completion for any scene that finishes loading.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -85,11 +86,14 @@ public class SceneLoader : MonoBehaviour
 
     private IEnumerator CheckLoad(AsyncOperation op) {
         // Listeners get one progress report per frame, taken from AsyncOperation.progress, until
-        // isDone turns true; completion comes from the sceneLoaded handler.
+        // isDone turns true, then completion unless the sceneLoaded handler already raised it.
         while (!op.isDone) {
             CallLoadLevelProgress(op.progress);
             yield return null;
         }
+
+        if (currentLoadingLevelIndex != -1 || !string.IsNullOrEmpty(currentLoadingLevelName))
+            CallLoadLevelCompleted();
     }
 
     public void UnloadLevel(int index) {
