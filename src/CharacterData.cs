@@ -46,9 +46,9 @@ public class CharactersData : CharactersBaseData<CharacterData>
         return this.GetCharacter(id).Position;
     }
 
-    public SettingData GetCharacterSetting(string id)
+    public SettingData GetCharacterSetting(string id, string settingId)
     {
-        return this.GetCharacter(id).GetSetting(id);
+        return this.GetCharacter(id).GetSetting(settingId);
     }
     #endregion
 }

@@ -112,7 +112,7 @@ public class ConfigData {
     /// <param name="name">The setting name.</param>
     /// <param name="value">The setting value.</param>
     public void AddSetting(string name, string value) {
-        List<ConfigSetting> settings = this.settings.ToList();
+        List<ConfigSetting> settings = (this.settings != null) ? this.settings.ToList() : new List<ConfigSetting>();
         settings.Add(new ConfigSetting() { Name = name, Value = value });
         this.settings = settings.ToArray();
     }
@@ -123,7 +123,7 @@ public class ConfigData {
     /// <param name="name">The setting name.</param>
     /// <param name="value">The setting value.</param>
     public void AddVar(string name, string value) {
-        List<ConfigVar> vars = this.vars.ToList();
+        List<ConfigVar> vars = (this.vars != null) ? this.vars.ToList() : new List<ConfigVar>();
         vars.Add(new ConfigVar() { Name = name, Value = value });
         this.vars = vars.ToArray();
     }
@@ -145,7 +145,7 @@ public class ConfigData {
     /// <param name="name">The desired setting name to search for.</param>
     /// <returns>Corressponding value with string format.</returns>
     public ConfigSetting GetSetting(string name) {
-        foreach (ConfigSetting setting in this.Settings) {
+        foreach (ConfigSetting setting in this.Settings ?? new ConfigSetting[0]) {
             if (setting.Name == name) {
                 return setting;
             }
@@ -159,11 +159,11 @@ public class ConfigData {
     /// <param name="name">The desired var name to search for.</param>
     /// <returns>Corressponding value with string format.</returns>
     public ConfigVar GetVar(string name) {
-        return (from var in this.Vars where var.Name == name select var).FirstOrDefault();
+        return (from var in this.Vars ?? new ConfigVar[0] where var.Name == name select var).FirstOrDefault();
     }
 
     public void SetVar(string name, string value) {
-        ConfigVar var = (from v in Vars where v.Name == name select v).FirstOrDefault();
+        ConfigVar var = (from v in Vars ?? new ConfigVar[0] where v.Name == name select v).FirstOrDefault();
         if (var != null) {
             var.Value = value;
         }

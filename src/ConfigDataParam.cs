@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -7,13 +8,13 @@ using UnityEngine;
 /// </summary>
 public struct ConfigDataParam {
 	private const string ArrayFormatPattern = @"(\[.*\])";
-	private const string RgbPattern = @"\[(([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]),([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]),([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]),?([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]))\]";
+	private const string RgbPattern = @"\[(([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]),([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]),([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5])(,([01]?[0-9]?[0-9]|2[0-4][0-9]|25[0-5]))?)\]";
 	// [0.0,0.0]
-	private const string Vector2Pattern = @"\[(\d+(\.\d{1,2})?,\d+(\.\d{1,2})?)\]";
+	private const string Vector2Pattern = @"\[(\s*-?\d+(\.\d+)?\s*,\s*-?\d+(\.\d+)?\s*)\]";
 	// [0.0,0.0,0.0]
-	private const string Vector3Pattern = @"\[(\d+(\.\d{1,2})?,\d+(\.\d{1,2})?,\d+(\.\d{1,2})?)\]";
+	private const string Vector3Pattern = @"\[(\s*-?\d+(\.\d+)?\s*,\s*-?\d+(\.\d+)?\s*,\s*-?\d+(\.\d+)?\s*)\]";
 	// [0.0,0.0,0.0,0.0]
-	private const string Vector4Pattern = @"\[(\d+(\.\d{1,2})?,\d+(\.\d{1,2})?,\d+(\.\d{1,2})?,\d+(\.\d{1,2})?)\]";
+	private const string Vector4Pattern = @"\[(\s*-?\d+(\.\d+)?\s*,\s*-?\d+(\.\d+)?\s*,\s*-?\d+(\.\d+)?\s*,\s*-?\d+(\.\d+)?\s*)\]";
 	private string name;
 	private string dataRaw;
 	
@@ -124,7 +125,7 @@ public struct ConfigDataParam {
 
 	public static implicit operator float(ConfigDataParam var) {
 		try {
-			return float.Parse(var.data);
+			return float.Parse(var.data, CultureInfo.InvariantCulture);
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("float", var.name);
@@ -135,7 +136,7 @@ public struct ConfigDataParam {
 	public static implicit operator float[](ConfigDataParam var) {
 		try {
 			string[] str = var.data.Split(',');
-			return (from s in str select float.Parse(s)).ToArray();
+			return (from s in str select float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("float[]", var.name);
@@ -145,7 +146,7 @@ public struct ConfigDataParam {
 	
 	public static implicit operator double(ConfigDataParam var) {
 		try {
-			return double.Parse(var.data);
+			return double.Parse(var.data, CultureInfo.InvariantCulture);
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("double", var.name);
@@ -156,7 +157,7 @@ public struct ConfigDataParam {
 	public static implicit operator double[](ConfigDataParam var) {
 		try {
 			string[] str = var.data.Split(',');
-			return (from s in str select double.Parse(s)).ToArray();
+			return (from s in str select double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("double[]", var.name);
@@ -226,7 +227,7 @@ public struct ConfigDataParam {
 	public static implicit operator Vector2(ConfigDataParam var) {
 		try {
 			string[] vector = var.data.Split(',');
-			return new Vector2(float.Parse(vector[0].Trim()), float.Parse(vector[1].Trim()));
+			return new Vector2(float.Parse(vector[0].Trim(), CultureInfo.InvariantCulture), float.Parse(vector[1].Trim(), CultureInfo.InvariantCulture));
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("Vector2", var.name);
@@ -245,7 +246,7 @@ public struct ConfigDataParam {
 					for (int i = 0; i < matches.Count; i++) {
 						Capture elementVector = matches[i].Groups[1];
 						string[] vectorTransformed = elementVector.Value.Split(',');
-						getVectors[i] = new Vector2(float.Parse(vectorTransformed[0]), float.Parse(vectorTransformed[1]));
+						getVectors[i] = new Vector2(float.Parse(vectorTransformed[0], CultureInfo.InvariantCulture), float.Parse(vectorTransformed[1], CultureInfo.InvariantCulture));
 					}
 				}
 				catch {
@@ -266,7 +267,7 @@ public struct ConfigDataParam {
 	public static implicit operator Vector3(ConfigDataParam var) {
 		try {
 			string[] vector = var.data.Split(',');
-			return new Vector3(float.Parse(vector[0].Trim()), float.Parse(vector[1].Trim()), float.Parse(vector[2].Trim()));
+			return new Vector3(float.Parse(vector[0].Trim(), CultureInfo.InvariantCulture), float.Parse(vector[1].Trim(), CultureInfo.InvariantCulture), float.Parse(vector[2].Trim(), CultureInfo.InvariantCulture));
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("Vector3", var.name);
@@ -285,7 +286,7 @@ public struct ConfigDataParam {
 					for (int i = 0; i < matches.Count; i++) {
 						Capture elementVector = matches[i].Groups[1];
 						string[] vectorTransformed = elementVector.Value.Split(',');
-						getVectors[i] = new Vector3(float.Parse(vectorTransformed[0]), float.Parse(vectorTransformed[1]), float.Parse(vectorTransformed[2]));
+						getVectors[i] = new Vector3(float.Parse(vectorTransformed[0], CultureInfo.InvariantCulture), float.Parse(vectorTransformed[1], CultureInfo.InvariantCulture), float.Parse(vectorTransformed[2], CultureInfo.InvariantCulture));
 					}
 				}
 				catch {
@@ -306,7 +307,7 @@ public struct ConfigDataParam {
 	public static implicit operator Vector4(ConfigDataParam var) {
 		try {
 			string[] vector = var.data.Split(',');
-			return new Vector4(float.Parse(vector[0].Trim()), float.Parse(vector[1].Trim()), float.Parse(vector[2].Trim()), float.Parse(vector[3].Trim()));
+			return new Vector4(float.Parse(vector[0].Trim(), CultureInfo.InvariantCulture), float.Parse(vector[1].Trim(), CultureInfo.InvariantCulture), float.Parse(vector[2].Trim(), CultureInfo.InvariantCulture), float.Parse(vector[3].Trim(), CultureInfo.InvariantCulture));
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("Vector4", var.name);
@@ -325,7 +326,7 @@ public struct ConfigDataParam {
 					for (int i = 0; i < matches.Count; i++) {
 						Capture elementVector = matches[i].Groups[1];
 						string[] vectorTransformed = elementVector.Value.Split(',');
-						getVectors[i] = new Vector4(float.Parse(vectorTransformed[0]), float.Parse(vectorTransformed[1]), float.Parse(vectorTransformed[2]), float.Parse(vectorTransformed[3]));
+						getVectors[i] = new Vector4(float.Parse(vectorTransformed[0], CultureInfo.InvariantCulture), float.Parse(vectorTransformed[1], CultureInfo.InvariantCulture), float.Parse(vectorTransformed[2], CultureInfo.InvariantCulture), float.Parse(vectorTransformed[3], CultureInfo.InvariantCulture));
 					}
 				}
 				catch {

@@ -180,37 +180,37 @@ public class Data
     public LocationDefinitionData GetLocation(string cityId, int locationId)
     {
         CityDefinitionData city = this.GetCity(cityId);
-        return city.Locations.FirstOrDefault(l => l.Id == locationId);
+        return city?.Locations.FirstOrDefault(l => l.Id == locationId);
     }
 
     public I18nBaseString GetGender(int id)
     {
-        return Data.GetFeatureData(this.genders, id).Name;
+        return Data.GetFeatureData(this.genders, id)?.Name;
     }
 
     public I18nBaseString GetEyeColor(int id)
     {
-        return Data.GetFeatureData(this.eyeColors, id).Name;
+        return Data.GetFeatureData(this.eyeColors, id)?.Name;
     }
 
     public I18nBaseString GetHairColor(int id)
     {
-        return Data.GetFeatureData(this.hairColors, id).Name;
+        return Data.GetFeatureData(this.hairColors, id)?.Name;
     }
 
     public I18nBaseString GetHairType(int id)
     {
-        return Data.GetFeatureData(this.hairTypes, id).Name;
+        return Data.GetFeatureData(this.hairTypes, id)?.Name;
     }
 
     public I18nBaseString GetSkinType(int id)
     {
-        return Data.GetFeatureData(this.skinTypes, id).Name;
+        return Data.GetFeatureData(this.skinTypes, id)?.Name;
     }
 
     public I18nBaseString GetAccessory(int id)
     {
-        return Data.GetFeatureData(this.accesories, id).Name;
+        return Data.GetFeatureData(this.accesories, id)?.Name;
     }
 
     private static T GetFeatureData<T>(List<T> list, int id) where T : CharacterFeatureData

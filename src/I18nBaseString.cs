@@ -106,6 +106,7 @@ public class I18nBaseString : IXmlSerializable
 
 		if (isEmptyElement)
 		{
+			reader.Read();
 			return;
 		}
 

@@ -139,7 +139,7 @@ public class LocaleManager : DataLoader<LocaleManager, LocaleData>
 
 	public string GetText(string id, CultureInfo culture)
 	{
-		return GetText(id)[culture];
+		return GetText(id)?[culture];
 	}
 
 	public I18nString GetText(string groupId, string textId)
@@ -159,7 +159,7 @@ public class LocaleManager : DataLoader<LocaleManager, LocaleData>
 
 	public string GetText(string groupId, string textId, CultureInfo culture)
 	{
-		return GetText(groupId, textId)[culture];
+		return GetText(groupId, textId)?[culture];
 	}
 
 	public string GetTextAndFormat(string id, params object[] args)

@@ -20,6 +20,37 @@ public static class ObjectXMLSerializer<T> where T : class
 			get { return ObjectXMLSerializer<T>.Encoding; }
 		}
 	}
+
+	// Binary data may name any type; only T and the types its fields are made of are read.
+	private sealed class TypeBinder : System.Runtime.Serialization.SerializationBinder
+	{
+		private readonly System.Collections.Generic.HashSet<System.Type> types = new System.Collections.Generic.HashSet<System.Type> ();
+
+		public TypeBinder ()
+		{
+			Admit (typeof (T));
+		}
+
+		private void Admit (System.Type type)
+		{
+			if (type == null || !types.Add (type))
+				return;
+			Admit (type.BaseType);
+			Admit (type.GetElementType ());
+			foreach (System.Type argument in type.GetGenericArguments ())
+				Admit (argument);
+			foreach (System.Reflection.FieldInfo field in type.GetFields (System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				Admit (field.FieldType);
+		}
+
+		public override System.Type BindToType (string assemblyName, string typeName)
+		{
+			foreach (System.Type type in types)
+				if (type.FullName == typeName && type.Assembly.FullName == assemblyName)
+					return type;
+			throw new System.Runtime.Serialization.SerializationException ("Unexpected type in binary data: " + typeName);
+		}
+	}
 		
 	// 	--------------------------------------------------
 
@@ -83,7 +114,7 @@ public static class ObjectXMLSerializer<T> where T : class
 	
 	private static T LoadFromBinaryFormat (string path)
 	{
-		return LoadFromBinaryFormat (new FileStream (path, FileMode.OpenOrCreate));
+		return LoadFromBinaryFormat (new FileStream (path, FileMode.Open));
 	}
 	
 	private static T LoadFromBinaryFormat (Stream fileStream)
@@ -91,6 +122,7 @@ public static class ObjectXMLSerializer<T> where T : class
 		T loadedObject = default(T);
 		System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter
 			= new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter ();
+		formatter.Binder = new TypeBinder ();
 		
 		using (fileStream)
 		{
@@ -174,9 +206,10 @@ public static class ObjectXMLSerializer<T> where T : class
 
 	private static void SaveToBinaryFormat (T serializableObject, string path)
 	{
-		Stream fileStream = new FileStream (path, FileMode.OpenOrCreate);
-		SaveToBinaryFormat (serializableObject, fileStream);
-		fileStream.Dispose ();
+		using (Stream fileStream = new FileStream (path, FileMode.Create))
+		{
+			SaveToBinaryFormat (serializableObject, fileStream);
+		}
 	}
 	
 	private static void SaveToBinaryFormat (T serializableObject, Stream fileStream)

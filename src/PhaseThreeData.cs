@@ -92,7 +92,7 @@ public class PhaseThreeData : PhaseData
     public LocationData GetLocation(string cityId, int locationId)
     {
         CityData city = this.cities.FirstOrDefault(c => c.Id.Equals(cityId));
-        return city.Locations.FirstOrDefault(l => l.Id == locationId);
+        return city?.Locations.FirstOrDefault(l => l.Id == locationId);
     }
     #endregion
 }

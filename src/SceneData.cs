@@ -91,7 +91,7 @@ public class SceneData
     /// <param name="target">Target.</param>
     public InteractiveObjectData GetInteractiveObject(string id, string target)
     {
-        return this.interactiveObjects.FirstOrDefault(i => i.Id.Equals(id) && i.Target.Equals(target));
+        return this.interactiveObjects != null ? this.interactiveObjects.FirstOrDefault(i => i.Id.Equals(id) && i.Target.Equals(target)) : null;
     }
 
     /// <summary>

@@ -50,6 +50,7 @@ public class TextGroupData : IXmlSerializable
 
 		if (reader.IsEmptyElement)
 		{
+			reader.Read();
 			return;
 		}
 

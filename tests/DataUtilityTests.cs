@@ -1,7 +1,13 @@
 // Issue 8, item 1: the data utilities (serializer, cryptography, cache, config values, ranges, texts).
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Text;
+using System.Threading;
+using System.Xml;
+using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +49,30 @@ public class DataUtilityTests : GameTest {
 		Range3D box = ObjectXMLSerializer<Range3D>.LoadBinary(binary);
 		Assert.Equal(new Vector3(1, 3, 5), box.Min);
 		Assert.Equal(new Vector3(2, 4, 6), box.Max);
+	}
+
+	[Fact]
+	public void ObjectXMLSerializer_LoadsNoOtherBinaryType() {
+		string file = Path.Combine(ConfigFolder, "list.bin");
+		Directory.CreateDirectory(ConfigFolder);
+		ObjectXMLSerializer<List<int>>.SaveBinary(new List<int> { 1 }, file);
+		Assert.Throws<SerializationException>(() => ObjectXMLSerializer<Range3D>.LoadBinary(file));
+	}
+
+	[Fact]
+	public void EmptyTextElements_LeaveTheNextElementsIntact() {
+		XmlReader reader = XmlReader.Create(new StringReader("<data><name/><name><en-GB>P</en-GB></name></data>"));
+		reader.ReadToDescendant("name");
+		var serializer = new XmlSerializer(typeof(I18nBaseString), new XmlRootAttribute("name"));
+		serializer.Deserialize(reader);
+		Assert.Equal("P", ((I18nBaseString)serializer.Deserialize(reader))["en-GB"]);
+		AssertTexts(ObjectXMLSerializer<LocaleData>.LoadString(Texts.Replace("<text_groups>", "<text_groups><text_group id=\"a\"/>")));
+	}
+
+	[Fact]
+	public void CharactersData_GetsTheNamedSettingOfACharacter() {
+		CharactersData characters = ObjectXMLSerializer<CharactersData>.LoadString("<data><character id=\"a\"><settings><setting id=\"chat_color\">#FFFFFF</setting></settings></character></data>");
+		Assert.Equal("#FFFFFF", characters.GetCharacterSetting("a", CharacterData.ChatColorId).Value);
 	}
 
 	[Fact]
@@ -132,6 +162,30 @@ public class DataUtilityTests : GameTest {
 		Assert.Null((int[])P("1,x"));
 		Assert.Null((Vector2[])P("1,2"));
 		Assert.Equal(default(Vector3), (Vector3)P("1,2"));
+	}
+
+	[Fact]
+	public void ConfigDataParam_KeepsEveryArrayEntryAndReadsDecimalsInAnyCulture() {
+		Assert.Equal(new[] { new Color(1, 0, 0, 1) }, (Color[])P("[255,0,0]"));
+		Assert.Equal(new[] { new Vector2(-1, 2.125f) }, (Vector2[])P("[-1, 2.125]"));
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("es-ES");
+		try {
+			Assert.Equal(0.5f, (float)P("0.5"));
+			Assert.Equal(new Vector2(1, 2.5f), (Vector2)P("1, 2.5"));
+		}
+		finally {
+			Thread.CurrentThread.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public void ConfigData_WithoutSettingsOrVarsTakesNewOnes() {
+		ConfigData config = ObjectXMLSerializer<ConfigData>.LoadString("<config><paths/></config>");
+		Assert.Null(config.GetSetting("cursor"));
+		config.AddSetting("cursor", "true");
+		config.AddVar("a", "b");
+		Assert.Equal("b", config.GetVar("a").Value);
 	}
 
 	[Fact]
