@@ -42,22 +42,21 @@ public abstract class InteractiveObjectBase : HandCursorEnabler, IDisposable
         set
         {
             forceInactive = value; 
-            // Reapplying the stored value makes a new force flag take effect at once, but it also
-            // overwrites isActive; after forcing true, clearing the flag leaves the object
-            // inactive.
+            // Reapplying the stored value makes a new force flag take effect at once; isActive keeps
+            // the value asked for, so clearing the flag restores it.
             IsActive = isActive;
         }
     }
 
     public bool IsActive
     {
-        get { return isActive; }
+        get { return isActive && !forceInactive; }
         set
         {
-            isActive = value && !forceInactive;
-            button.enabled = isActive;
+            isActive = value;
+            button.enabled = IsActive;
             if (button is MultiTargetButton)
-                (button as MultiTargetButton).GraphicsRaycastTarget = isActive;
+                (button as MultiTargetButton).GraphicsRaycastTarget = IsActive;
         }
     }
 

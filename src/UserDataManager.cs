@@ -145,7 +145,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 
 	/// <summary>
 	/// Builds one row per started case, in the order of UserData.Cases, with one column per phase.
-	/// Each cell holds a shield id, or -1 where that phase scored exactly zero.
+	/// Each cell holds a shield id, or -1 where that phase scored zero or less.
 	/// </summary>
 	public int[,] GetShields()
 	{
@@ -237,14 +237,14 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	{
 		CaseData caseData = GetCase(caseId);
 		UserCaseData userCaseData = GetUserCase(caseId);
-		return GetScore(caseData, userCaseData, phaseId);
+		return userCaseData != null ? GetScore(caseData, userCaseData, phaseId) : 0;
 	}
 
 	public float GetCaseScore(int caseId)
 	{
 		CaseData caseData = GetCase(caseId);
 		UserCaseData userCaseData = GetUserCase(caseId);
-		return GetScore(caseData, userCaseData);
+		return userCaseData != null ? GetScore(caseData, userCaseData) : 0;
 	}
 
 	/// <summary>
@@ -275,7 +275,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 				break;
 		}
 
-		if (score == 0)
+		if (score <= 0)
 		{
 			return -1;
 		}
@@ -418,7 +418,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 
 	public IEnumerable<HintData> GetUnlockedHints(int caseId, int phaseId)
 	{
-		UserCaseData caseData = GetUserCase(caseId);
+		UserCaseData caseData = GetUserCase(caseId) ?? new UserCaseData(caseId);
 
 		UserCasePhaseData phaseData = null;
 		switch (phaseId)
@@ -577,7 +577,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	public bool CanUnlockHint()
 	{
 		HintData nextHint = GetNextHint();
-		return GetScore(GetCurrentCase(), UserCaseData) + (nextHint.Score) >= 0;
+		return nextHint != null && GetScore(GetCurrentCase(), UserCaseData) + (nextHint.Score) >= 0;
 	}
 
 	public bool UnlockNextHint()
@@ -686,7 +686,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 			SceneData scene = ResolveScene(caseData, entityData);
 			
 			InteractiveObjectData interactiveObjectData = ToCaseInteractiveObject(caseData, entityData);
-			RemoveInteractiveObject(scene, interactiveObjectData, false);
+			Remove(GetUserCase(caseId).PhaseOne.InteractiveObjects, BuildInteractiveObjectId(scene, interactiveObjectData), false);
 		}
 
 		Notify();
@@ -764,11 +764,10 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 	public void RemoveMeasurements(int caseId)
 	{
 		// The list is copied before removal for the same reason as in RemoveInteractiveObjects.
-		// Stored ids are parsed back to the int form that RemoveMeasurement expects.
 		var measurements = new List<UserEntityData>(GetUserCase(caseId).PhaseTwo.Measurements);
 		foreach (UserEntityData entityData in measurements)
 		{
-			RemoveMeasurement(int.Parse(entityData.Id), false);
+			Remove(GetUserCase(caseId).PhaseTwo.Measurements, entityData.Id, false);
 		}
 		
 		Notify();
@@ -875,7 +874,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		{
 			CityData cityData = ResolveCity(caseData, entityData);
 			LocationData locationData = ToCaseLocation(caseData, entityData);
-			RemoveLocation(cityData, locationData, false);
+			Remove(GetUserCase(caseId).PhaseThree.Locations, BuildLocationId(cityData, locationData), false);
 		}
 		
 		Notify();

@@ -269,7 +269,31 @@ public class ScenePhaseTests : GameTest {
 		Assert.Equal(-5, UserData.GetPhaseScore(1, 3));
 		Assert.Equal(17, UserData.GetCurrentCaseScore());
 		Assert.Equal(17, UserData.TotalScore);
-		Assert.Equal(new[] { UserDataManager.GoldShieldId, -1 }, UserData.GetShields(1).Take(2).ToArray());
+		Assert.Equal(new[] { UserDataManager.GoldShieldId, -1, -1 }, UserData.GetShields(1));
+	}
+
+	[Fact]
+	public void ACaseWithoutProgressScoresNothingAndRemovalsReachTheGivenCase() {
+		Program.Start();
+		var logic = AppLogic.GetInstance();
+		logic.SetCase(1);
+		logic.SetPhase(3);
+		Assert.Equal(0, UserData.GetCurrentCaseScore());
+		Assert.False(UserData.HasUnlockedHints(1, 3));
+		Assert.True(UserData.HasNextHint());
+		var office = logic.CurrentCase.PhaseOne.GetScene("office", "nerea");
+		var city = logic.CurrentCase.PhaseThree.Cities[0];
+		UserData.AddInteractiveObject(office, office.GetInteractiveObject("computer", "nerea"));
+		UserData.AddMeasurement(logic.CurrentCase.PhaseTwo.Measurements[0].Id);
+		UserData.AddLocation(city, city.Locations[0]);
+		UserData.UnlockNextHint();
+		UserData.UnlockNextHint();
+		Assert.False(UserData.CanUnlockHint());
+		logic.SetCase(2);
+		UserData.RemoveInteractiveObjects(1);
+		UserData.RemoveMeasurements(1);
+		UserData.RemoveLocations(1);
+		Assert.Equal(-65, UserData.GetCaseScore(1));
 	}
 
 	[Fact]
