@@ -120,7 +120,7 @@ public class TutorialPhase1 : TutorialPhase
         Highlight(InterfaceManager.GetInstance().GetScreen<UIVulnerability>().Container, highlightItemsContainer);
         Highlight(InterfaceManager.GetInstance().GetScreen<UIChat>().Container, highlightItemsContainer);
         InterfaceManager.GetInstance().GetScreen<UIChat>().CanClose = false;
-        InterfaceManager.GetInstance().GetScreen<UIChat>().IsDraggable = true;
+        InterfaceManager.GetInstance().GetScreen<UIChat>().IsDraggable = false;
         ModalDialog.Show(DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.phase_1_tutorial_text_03), new Vector2(0, 140f), OnVulnerabilityWindowHide);
     }
 

@@ -352,7 +352,7 @@ public class UIMapPhase : UIPhase
 	    CheckAllLocationsVisited();
 
         EmitScore(location.Center, travelTime, () => {
-            var definition = GetLocationDefinition(city, this.location);
+            var definition = GetLocationDefinition(city, location.LocationData);
 			Consume(definition);
 		});
 		
@@ -362,7 +362,7 @@ public class UIMapPhase : UIPhase
 
 			// Add
     	    TextEmitter.Emit(location.Center, target, this.location.Hint.Score, false, null, () => {
-				DataLoader<UserDataManager, UserData>.GetInstance().AddLocation(city, this.location);
+				DataLoader<UserDataManager, UserData>.GetInstance().AddLocation(city, location.LocationData);
 			});
 		}
     	else
