@@ -61,9 +61,7 @@ public class UIForwardEvents : MonoBehaviour
 			}
 
 			EventTrigger.TriggerEvent triggerEvent = new EventTrigger.TriggerEvent();
-			targets.FindAll (t => t == element).ForEach (t => {
-				triggerEvent.AddListener((baseEventData) => {TriggerCallback(t.Target, trigger, baseEventData);});
-			});
+			triggerEvent.AddListener((baseEventData) => {TriggerCallback(element.Target, trigger, baseEventData);});
 
 			eventTrigger.triggers.Add(new EventTrigger.Entry() { eventID = trigger, callback = triggerEvent});
 		}
