@@ -79,7 +79,7 @@ public abstract class I18nUILocaleBase : MonoBehaviour
 
     protected void OnCultureChanged(string languageCode)
     {
-        if (localeIndex == 0)
+        if (localeIndex == CurrentCulture)
         {
             currentLanguageCode = languageCode;
         }
