@@ -112,7 +112,7 @@ public class GenericPool<T> : UnityEngine.Object, IPool<T>  where T: UnityEngine
         
         if (original != null) 
         {
-            item = (T)GameObject.Instantiate (original);
+            item = GameObject.Instantiate (original);
             Instantiated (item);
             if (Disabler != null)
                 Disabler (item);
