@@ -29,9 +29,9 @@ public abstract class ListAdapter<T> : BaseAdapter where T : class, new() {
 
     public override void SetView(int index, GameObject item) 
     {
-        IData<T> data = item.GetInterface<IData<T>>();
-        data.UnsetData();
-        data.SetData(Get(index));
+        IData<T> itemData = item.GetInterface<IData<T>>();
+        itemData.UnsetData();
+        itemData.SetData(Get(index));
     }
 
     public virtual void UpdateItem(T item)
