@@ -39,9 +39,9 @@ public class ActivateOn : MonoBehaviour
     {
         // The targets array and each entry's target must be assigned; a null array or null target
         // throws here.
-        foreach (var ac in targets.Where(t => t.phase == phase))
+        foreach (var activable in targets.Where(t => t.phase == phase))
         {
-            ac.target.SetActive(ac.status);
+            activable.target.SetActive(activable.status);
         }
     }
 }
