@@ -109,15 +109,15 @@ public class Tutorial : Controller<Tutorial>, IDisposable
 
         rectTransform.GetWorldCorners(corners);
 
-        Vector3 bottomLeft = Controller<InterfaceManager>.GetInstance().Canvas.worldCamera.WorldToScreenPoint(corners[1]);
-        Vector3 topRight = Controller<InterfaceManager>.GetInstance().Canvas.worldCamera.WorldToScreenPoint(corners[3]);
+        Vector3 topLeft = Controller<InterfaceManager>.GetInstance().Canvas.worldCamera.WorldToScreenPoint(corners[1]);
+        Vector3 bottomRight = Controller<InterfaceManager>.GetInstance().Canvas.worldCamera.WorldToScreenPoint(corners[3]);
 
         float scale = Controller<InterfaceManager>.GetInstance().Canvas.scaleFactor;
 
-        float width = (topRight.x - bottomLeft.x) / scale;
-        float height = (bottomLeft.y - topRight.y) / scale;
+        float width = (bottomRight.x - topLeft.x) / scale;
+        float height = (topLeft.y - bottomRight.y) / scale;
 
-        Vector2 position = new Vector2(bottomLeft.x + (topRight.x - bottomLeft.x) / 2f, topRight.y + (bottomLeft.y - topRight.y) / 2f) / scale;
+        Vector2 position = new Vector2(topLeft.x + (bottomRight.x - topLeft.x) / 2f, bottomRight.y + (topLeft.y - bottomRight.y) / 2f) / scale;
         Vector2 size = new Vector2(width, height);
 
         size += Vector2.one * padding;
