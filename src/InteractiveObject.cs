@@ -183,8 +183,8 @@ public class InteractiveObject : InteractiveObjectBase
         TryToRestoreCursor();
     }
 
-    private void ShowMessages(IEnumerable<DialogData> data)
+    private void ShowMessages(IEnumerable<DialogData> dialogs)
     {
-        Controller<InterfaceManager>.GetInstance().GetScreen<UIChat>().AddMessages(data);
+        Controller<InterfaceManager>.GetInstance().GetScreen<UIChat>().AddMessages(dialogs);
     }
 }

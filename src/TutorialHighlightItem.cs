@@ -54,9 +54,9 @@ public class TutorialHighlightItem : MonoBehaviour
         Calculate();
     }
 
-    public void Calculate(RectTransform rectTransform, Color color, float padding)
+    public void Calculate(RectTransform target, Color color, float padding)
     {
-        targetRectTransform = rectTransform;
+        targetRectTransform = target;
         targetColor = color;
         targetPadding = padding;
 
