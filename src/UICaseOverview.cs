@@ -40,15 +40,15 @@ public class UICaseOverview : UIBaseScreen
         scoreLabel.text = DataLoader<UserDataManager, UserData>.GetInstance().GetCurrentCaseScore().ToString();
 
         // One shield per phase; a phase that scored nothing shows none
-        var ids = DataLoader<UserDataManager, UserData>.GetInstance().GetShields(AppLogic.GetInstance().CurrentCase.Id);
+        var shieldIds = DataLoader<UserDataManager, UserData>.GetInstance().GetShields(AppLogic.GetInstance().CurrentCase.Id);
 
         for (int i = 0; i < shields.Length; i++)
         {
-            shields[i].gameObject.SetActive(ids[i] > -1);
+            shields[i].gameObject.SetActive(shieldIds[i] > -1);
 
-            if (ids[i] > -1)
+            if (shieldIds[i] > -1)
             {
-                shields[i].color = ResourceManager.GetInstance().GetShieldColor(ids[i]).Value;
+                shields[i].color = ResourceManager.GetInstance().GetShieldColor(shieldIds[i]).Value;
             }
         }
     }
