@@ -22,16 +22,16 @@ public class UIHelp : UIBaseScreen
     {
         base.ShowStarted(sender);
 
-        // Help of the current phase: 1 scene, 2 email, 3 map
+        // Help of the current phase
         switch (Controller<AppLogic>.GetInstance().CurrentPhase.Id)
         {
-            case 1:
+            case (int)AppLogic.PhaseID.SCENE:
                 description.ChangePopupId(R.Locale.scene_help_description_01);
                 break;
-            case 2:
+            case (int)AppLogic.PhaseID.MAIL:
                 description.ChangePopupId(R.Locale.email_description_01);
                 break;
-            case 3:
+            case (int)AppLogic.PhaseID.MAP:
                 description.ChangePopupId(R.Locale.map_help_description_01);
                 break;
         }
