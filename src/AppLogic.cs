@@ -164,7 +164,7 @@ public class AppLogic : Controller<AppLogic> {
 
 		Controller<InterfaceManager>.GetInstance()
 			.GetScreen<UIVideo>()
-				.Show(Data.GetVideo("ending"));
+				.Show(Data.GetVideo(Data.endingVideoId));
 	}
 
 	private void OnEndingVideoEnded(VideoLoaderController sender) {
@@ -196,7 +196,7 @@ public class AppLogic : Controller<AppLogic> {
 			.GetScreen<UIModalDialog>("modal_dialog")
 				.Show(DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.menu_exit_confirm), () => {
 					this.Quit();
-				}, () => {}, null, "ui_accept", "ui_cancel");
+				}, () => {}, null, R.Locale.ui_accept, R.Locale.ui_cancel);
 	}
 
 	private void Quit() {
