@@ -45,14 +45,14 @@ public class LocaleManager : DataLoader<LocaleManager, LocaleData>
 	{
 		get
 		{
-			int culture = 0;
+			int index = 0;
 			foreach (var availableCulture in data.AvailableCultures)
 			{
 				if (CurrentCulture.Equals(availableCulture.CultureInfo))
 					break;
-				culture++;
+				index++;
 			}
-			return culture;
+			return index;
 		}
 		set
 		{
