@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System;
 
 /// <summary>
-/// Loads all data from <c>Config</c> and serves <c>ConfigObject</c> for public
+/// Loads all data from <c>Config</c> and serves <c>ConfigData</c> for public
 /// access.
 /// </summary>
 public class Config : DataLoader<Config, ConfigData> {
@@ -165,9 +165,9 @@ public class Config : DataLoader<Config, ConfigData> {
     /// <param name="name">The name to search for.</param>
     /// <returns>A ConfigDataParam with the result.</returns>
     private ConfigDataParam Setting(string name) {
-        ConfigData.ConfigSetting path = data.GetSetting(name);
-        if (path != null) {
-            return new ConfigDataParam(name, (!string.IsNullOrEmpty(path.Value)) ? path.Value : string.Empty);
+        ConfigData.ConfigSetting setting = data.GetSetting(name);
+        if (setting != null) {
+            return new ConfigDataParam(name, (!string.IsNullOrEmpty(setting.Value)) ? setting.Value : string.Empty);
         }
         Error("Setting named \"{0}\", not found.", name);
         return new ConfigDataParam(name, string.Empty);
