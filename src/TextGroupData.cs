@@ -60,11 +60,11 @@ public class TextGroupData : IXmlSerializable
 
 		foreach (XmlElement textNode in doc.DocumentElement.ChildNodes)
 		{
-			string id = textNode.GetAttribute("id");
+			string textId = textNode.GetAttribute("id");
 			I18nString str = new I18nString();
 			string xmlText = string.Format("<data>{0}</data>", textNode.InnerXml);
 			str.ReadXml(xmlText);
-			texts.Add(new TextData(id, str));
+			texts.Add(new TextData(textId, str));
 		}
 	}
 
