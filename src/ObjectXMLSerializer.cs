@@ -143,7 +143,7 @@ public static class ObjectXMLSerializer<T> where T : class
 	{
 		using (CustomStringWriter writer = new CustomStringWriter ())
 		{
-			XmlWriterSettings settings = CreateDefaulSettings ();
+			XmlWriterSettings settings = CreateDefaultSettings ();
 			
 			if (callback != null)
 				callback (settings);
@@ -186,7 +186,7 @@ public static class ObjectXMLSerializer<T> where T : class
 	{
 		using (writer)
 		{
-			XmlWriterSettings settings = CreateDefaulSettings ();
+			XmlWriterSettings settings = CreateDefaultSettings ();
 			
 			if (callback != null)
 				callback (settings);
@@ -304,7 +304,7 @@ public static class ObjectXMLSerializer<T> where T : class
 		SaveToBinaryFormat(serializedObject, stream);
 	}
 	
-	private static XmlWriterSettings CreateDefaulSettings ()
+	private static XmlWriterSettings CreateDefaultSettings ()
 	{
 		return new XmlWriterSettings() {
 			Indent				= true,
