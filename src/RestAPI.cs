@@ -70,7 +70,7 @@ public class RestAPI : Controller<RestAPI>
 		return CheckRequest (request, headers);
 	}
 	#endregion
-	#region implemented abstract members of SubmanagerBase
+	#region implemented abstract members of Loader
 	
 	public override void Init ()
 	{
