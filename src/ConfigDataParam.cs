@@ -51,8 +51,7 @@ public struct ConfigDataParam {
 	
 	public static implicit operator string[](ConfigDataParam var) {
 		try {
-			string[] str = var.data.Split(',');
-			return str;
+			return var.data.Split(',');
 		}
 		catch {
 			ConfigDataParam.LogFormattingError("string[]", var.name);
