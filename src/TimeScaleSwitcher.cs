@@ -11,11 +11,11 @@ public class TimeScaleSwitcher : MonoBehaviour
             return;
         }
 
-		DoLoop(256);
-		DoLoop(48);
+		SetTimeScaleFromDigitKeys((int)KeyCode.Keypad0);
+		SetTimeScaleFromDigitKeys((int)KeyCode.Alpha0);
 	}
 
-	private void DoLoop(int startKey)
+	private void SetTimeScaleFromDigitKeys(int startKey)
 	{
 		for (int i = startKey; i < startKey + 10; i++)
 		{
