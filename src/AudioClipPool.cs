@@ -32,19 +32,19 @@ public class AudioClipPool : PooleableBaseBehaviour
     
     public virtual AudioSource Get (bool autoPlay = true, bool returnOnComplete = true, Action returnCallback = null)
     {
-        AudioSource clip = DoGet<AudioSource>();
+        AudioSource source = DoGet<AudioSource>();
 
         if (autoPlay)
         {
-            clip.Play();
+            source.Play();
         }
 
         if (returnOnComplete)
         {
-            WaitAudioAndReturn(clip, returnCallback);
+            WaitAudioAndReturn(source, returnCallback);
         }
 
-        return clip;
+        return source;
     }
     
     public virtual void Return (AudioSource item)
