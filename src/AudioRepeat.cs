@@ -10,13 +10,13 @@ using System.Collections.Generic;
 [RequireComponent(typeof(Audio))]
 public class AudioRepeat : MonoBehaviour {
 
-	private Audio audioSource;
+	private Audio sound;
 
 	[SerializeField]
 	private float interval;
 
 	private void Awake() {
-		audioSource = GetComponent<Audio>();
+		sound = GetComponent<Audio>();
 	}
 
 	public void Play () {
@@ -25,13 +25,13 @@ public class AudioRepeat : MonoBehaviour {
 
 	private IEnumerator DoRepeat() {
 		while (true) {
-			audioSource.Play();
-			yield return new WaitForSeconds(audioSource.Length + interval);
+			sound.Play();
+			yield return new WaitForSeconds(sound.Length + interval);
 		}
 	}
 
 	public void Stop () {
-		audioSource.Stop();
+		sound.Stop();
 		StopCoroutine("DoRepeat");
 	}
 }

@@ -12,7 +12,7 @@ using UnityEngine;
 public class AudioScreen : MonoBehaviour {
 
 	private UIBaseScreen screen;
-	private Audio audioSource;
+	private Audio sound;
 
 	[SerializeField]
 	private bool playOnShow = true;
@@ -21,23 +21,23 @@ public class AudioScreen : MonoBehaviour {
 	private bool playOnHide = true;
 
 	private void Awake() {
-		audioSource = GetComponent<Audio>();
+		sound = GetComponent<Audio>();
 		screen = GetComponent<UIBaseScreen>();
 	}
 
 	private void Start() {
 		if (playOnShow) {
 			screen.Window.OnShowStarted += delegate (UIWindow sender) {
-				audioSource.Play();
+				sound.Play();
 			};
 			if (screen.Window.IsAnimating) {
-				audioSource.Play();
+				sound.Play();
 			}
 		}
 		if (playOnHide) {
 			screen.Window.OnHideStarted += delegate (UIWindow sender) {
 				if (gameObject.activeInHierarchy) {
-					audioSource.Play();
+					sound.Play();
 				}
 			};
 		}
