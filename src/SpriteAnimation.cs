@@ -35,8 +35,8 @@ public class SpriteAnimation : GraphicAnimation {
         get { return sprites; }
     }
 
-    public void Play(List<Sprite> textures, bool reverse, bool reset = true, bool applyTexture = true) {
-        this.sprites = textures;
+    public void Play(List<Sprite> sprites, bool reverse, bool reset = true, bool applyTexture = true) {
+        this.sprites = sprites;
         Play(reverse, reset, applyTexture);
     }
 
