@@ -11,7 +11,7 @@ public class SpriteAnimation : GraphicAnimation {
     private List<Sprite> sprites;
 
     // Datos usados para la animacion
-    private List<Sprite> list;
+    private List<Sprite> frames;
 
 	protected override void Awake()
 	{
@@ -28,7 +28,7 @@ public class SpriteAnimation : GraphicAnimation {
 
     public override int ItemCount
     {
-        get { return list.Count; }
+        get { return frames.Count; }
     }
 
     public List<Sprite> Sprites {
@@ -42,9 +42,9 @@ public class SpriteAnimation : GraphicAnimation {
 
     protected override void Play(bool reverse, bool reset = true, bool applyTexture = true)
     {
-        list = new List<Sprite>(sprites);
+        frames = new List<Sprite>(sprites);
         if (reverse) {
-            list.Reverse();
+            frames.Reverse();
         }
 
         base.Play(reverse, reset, applyTexture);
@@ -52,15 +52,15 @@ public class SpriteAnimation : GraphicAnimation {
 
     public override void Stop(bool applyTexture = true)
     {
-        if (list == null) {
-            list = sprites;
+        if (frames == null) {
+            frames = sprites;
         }
         base.Stop(applyTexture);
     }
 
     protected override void ChangeTexture(int index)
     {
-        target.sprite = list[index];
+        target.sprite = frames[index];
         if (Snap) {
             target.SetNativeSize();
         }

@@ -12,7 +12,7 @@ public class TextureAnimation : GraphicAnimation
     private List<Texture2D> textures;
 
     // Datos usados para la animacion
-    private List<Texture2D> list;
+    private List<Texture2D> frames;
 
     protected override void Awake()
 	{
@@ -29,7 +29,7 @@ public class TextureAnimation : GraphicAnimation
 
     public override int ItemCount
     {
-        get { return list.Count; }
+        get { return frames.Count; }
     }
 
     public List<Texture2D> Textures {
@@ -38,7 +38,7 @@ public class TextureAnimation : GraphicAnimation
 
     protected override void ChangeTexture(int index)
     {
-        target.texture = list[index];
+        target.texture = frames[index];
         if (Snap) {
             target.SetNativeSize();
         }
@@ -51,9 +51,9 @@ public class TextureAnimation : GraphicAnimation
 
     protected override void Play(bool reverse, bool reset = true, bool applyTexture = true)
     {
-        list = new List<Texture2D>(textures);
+        frames = new List<Texture2D>(textures);
         if (reverse) {
-            list.Reverse();
+            frames.Reverse();
         }
 
         base.Play(reverse, reset, applyTexture);
@@ -61,8 +61,8 @@ public class TextureAnimation : GraphicAnimation
 
     public override void Stop(bool applyTexture = true)
     {
-        if (list == null) {
-            list = textures;
+        if (frames == null) {
+            frames = textures;
         }
         base.Stop(applyTexture);
     }
