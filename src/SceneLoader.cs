@@ -32,15 +32,11 @@ public class SceneLoader : MonoBehaviour
 
     private float progress {
         get {
-            float val = 0f;
-
             if (currentLoadingLevelIndex >= 0) {
-                val = Application.GetStreamProgressForLevel(currentLoadingLevelIndex);
+                return Application.GetStreamProgressForLevel(currentLoadingLevelIndex);
             } else {
-                val = Application.GetStreamProgressForLevel(currentLoadingLevelName);
+                return Application.GetStreamProgressForLevel(currentLoadingLevelName);
             }
-
-            return val;
         }
     }
 
