@@ -19,11 +19,11 @@ public class UIPhaseButton : MonoBehaviour
 
             if(shield) {
                 var isCompleted = DataLoader<UserDataManager, UserData>.GetInstance().IsCompleted(AppLogic.GetInstance().CurrentCase.Id, id);
-                var extraSteps = DataLoader<UserDataManager, UserData>.GetInstance().GetShield(AppLogic.GetInstance().CurrentCase.Id, id);
+                var shieldId = DataLoader<UserDataManager, UserData>.GetInstance().GetShield(AppLogic.GetInstance().CurrentCase.Id, id);
 
-                shieldContainer.SetActive(isCompleted && extraSteps > -1);
+                shieldContainer.SetActive(isCompleted && shieldId > -1);
 
-                shield.color = (isCompleted && extraSteps > -1) ? ResourceManager.GetInstance().GetShieldColor(extraSteps).Value : ResourceManager.GetInstance().GetShieldColor(0).Value;
+                shield.color = (isCompleted && shieldId > -1) ? ResourceManager.GetInstance().GetShieldColor(shieldId).Value : ResourceManager.GetInstance().GetShieldColor(UserDataManager.BronzeShieldId).Value;
             }
         }
     }
