@@ -418,28 +418,28 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 
 	public IEnumerable<HintData> GetUnlockedHints(int caseId, int phaseId)
 	{
-		UserCaseData caseData = GetUserCase(caseId) ?? new UserCaseData(caseId);
+		UserCaseData userCaseData = GetUserCase(caseId) ?? new UserCaseData(caseId);
 
 		UserCasePhaseData phaseData = null;
 		switch (phaseId)
 		{
 		case 1:
-			phaseData = caseData.PhaseOne;
+			phaseData = userCaseData.PhaseOne;
 			break;
 		case 2:
-			phaseData = caseData.PhaseTwo;
+			phaseData = userCaseData.PhaseTwo;
 			break;
 		case 3:
-			phaseData = caseData.PhaseThree;
+			phaseData = userCaseData.PhaseThree;
 			break;
 		}
 
 		var userHints = phaseData.Hints;
-		var c = Controller<AppLogic>.GetInstance().GetCase(caseId);
-		var p = c.GetPhase(phaseId);
+		var caseData = Controller<AppLogic>.GetInstance().GetCase(caseId);
+		var phase = caseData.GetPhase(phaseId);
 		// Stored hint ids are parsed back to int and handed to the phase definition, which chooses
 		// the HintData objects that are returned.
-		var hints = p.GetHints(userHints.Select(h => int.Parse(h.Id)));
+		var hints = phase.GetHints(userHints.Select(h => int.Parse(h.Id)));
 		return hints;
 	}
 
@@ -476,7 +476,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 
 	/// <summary>
 	/// Resolves the record of the controller's current case and creates it on first access. Because
-	/// CreateUsercase calls Notify, even a read such as HasMeasurement can save data and fire
+	/// CreateUserCase calls Notify, even a read such as HasMeasurement can save data and fire
 	/// OnDataChanged.
 	/// </summary>
 	private UserCaseData UserCaseData
@@ -486,13 +486,13 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 			UserCaseData userCaseData = GetData().GetCase(Controller<AppLogic>.GetInstance().CurrentCase.Id);
 			if (userCaseData == null)
 			{
-				userCaseData = CreateUsercase(Controller<AppLogic>.GetInstance().CurrentCase.Id);
+				userCaseData = CreateUserCase(Controller<AppLogic>.GetInstance().CurrentCase.Id);
 			}
 			return userCaseData;
 		}
 	}
 
-	private UserCaseData CreateUsercase(int id)
+	private UserCaseData CreateUserCase(int id)
 	{
 		UserCaseData userCaseData = new UserCaseData(id);
 		
@@ -646,13 +646,13 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		
 		if (ids.Length > 4)
 		{
-			List<string> sceneIds = new List<string>();
+			List<string> objectIds = new List<string>();
 			for (int i = 2; i < ids.Length - 1; i++)
 			{
-				sceneIds.Add(ids[i]);
+				objectIds.Add(ids[i]);
 			}
 			
-			ids[2] = string.Join("_", sceneIds.ToArray());
+			ids[2] = string.Join("_", objectIds.ToArray());
 			ids[3] = ids[ids.Length - 1];
 			ids = ids.Take(4).ToArray();
 		}
@@ -850,18 +850,18 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		var userCaseData = GetUserCase(caseId);
 		var phaseThreeData = userCaseData.PhaseThree;
 		var locations = phaseThreeData.Locations;
-		var c = Controller<AppLogic>.GetInstance().GetCase(caseId);
-		var phaseData = c.PhaseThree;
+		var caseData = Controller<AppLogic>.GetInstance().GetCase(caseId);
+		var phaseData = caseData.PhaseThree;
 		// Select is lazy, so the ids are split, parsed and mapped each time the result is
 		// enumerated, and the result reflects the stored list at that moment.
-		var l = locations.Select(h =>
+		var unlockedLocations = locations.Select(entityData =>
 		                         {
-			var s = SplitLocationId(h);
-			var cityId = s[0];
-			var locationId = int.Parse(s[1]);
+			var ids = SplitLocationId(entityData);
+			var cityId = ids[0];
+			var locationId = int.Parse(ids[1]);
 			return phaseData.GetLocation(cityId, locationId);
 		});
-		return l;
+		return unlockedLocations;
 	}
 	
 	public void RemoveLocations(int caseId)
