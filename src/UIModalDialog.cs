@@ -78,11 +78,11 @@ public class UIModalDialog : UIBaseScreen
         }
 
         textLabel.text = text;
-        acceptLabel.text = (string) DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(positiveTextId);
-        cancelLabel.text = (string) DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(negativeTextId);
+        acceptLabel.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(positiveTextId);
+        cancelLabel.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(negativeTextId);
         
         if (!string.IsNullOrEmpty(neutralTextId)) {
-            neutralLabel.text = (string) DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(neutralTextId);
+            neutralLabel.text = DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(neutralTextId);
         }
 
         this.acceptCallback = acceptCallback;

@@ -26,7 +26,7 @@ public class UIPhaseSelector : UIBaseScreen
     private void OnButtonClicked(UIPhaseButton sender)
     {   
         if (DataLoader<UserDataManager, UserData>.GetInstance().IsCompleted(AppLogic.GetInstance().CurrentCase.Id, sender.Id)) {
-            InterfaceManager.GetInstance().GetScreen<UIModalDialog>(UIModalDialog.defaultId).Show((string) DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.case_phase_reset_confirmation),
+            InterfaceManager.GetInstance().GetScreen<UIModalDialog>(UIModalDialog.defaultId).Show(DataLoader<LocaleManager, LocaleData>.GetInstance().GetText(R.Locale.case_phase_reset_confirmation),
                 () => {
                     SetPhase(sender.Id);
                 },
