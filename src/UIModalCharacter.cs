@@ -28,22 +28,22 @@ public class UIModalCharacter : UIModalDialog
         this.contentDefaultPosition = content.anchoredPosition.x;
     }
 
-    public override void Show(string text, Action acceptCallback = null, Action cancelCallback = null, Action neutralCallback = null, string positiveTextId = defaultPosiveTextId, string negativeTextId = defaultNegativeTextId, string neutralTextId = null)
+    public override void Show(string text, Action acceptCallback = null, Action cancelCallback = null, Action neutralCallback = null, string positiveTextId = defaultPositiveTextId, string negativeTextId = defaultNegativeTextId, string neutralTextId = null)
     {
         this.Show(text, 0, Vector2.zero, acceptCallback, cancelCallback, positiveTextId, negativeTextId);
     }
 
-    public void Show(string text, float contentOffset, Action acceptCallback = null, Action cancelCallback = null, string positiveTextId = defaultPosiveTextId, string negativeTextId = defaultNegativeTextId)
+    public void Show(string text, float contentOffset, Action acceptCallback = null, Action cancelCallback = null, string positiveTextId = defaultPositiveTextId, string negativeTextId = defaultNegativeTextId)
     {
         this.Show(text, contentOffset, Vector2.zero, acceptCallback, cancelCallback, positiveTextId, negativeTextId);
     }
 
-    public void Show(string text, Vector2 boxOffset, Action acceptCallback = null, Action cancelCallback = null, string positiveTextId = defaultPosiveTextId, string negativeTextId = defaultNegativeTextId)
+    public void Show(string text, Vector2 boxOffset, Action acceptCallback = null, Action cancelCallback = null, string positiveTextId = defaultPositiveTextId, string negativeTextId = defaultNegativeTextId)
     {
         this.Show(text, 0, boxOffset, acceptCallback, cancelCallback, positiveTextId, negativeTextId);
     }
 
-    public void Show(string text, float contentOffset, Vector2 boxOffset, Action acceptCallback = null, Action cancelCallback = null, string positiveTextId = defaultPosiveTextId, string negativeTextId = defaultNegativeTextId)
+    public void Show(string text, float contentOffset, Vector2 boxOffset, Action acceptCallback = null, Action cancelCallback = null, string positiveTextId = defaultPositiveTextId, string negativeTextId = defaultNegativeTextId)
     {
         float lContentOffset = contentOffset != 0 ? contentOffset : this.contentDefaultPosition;
 

@@ -24,7 +24,7 @@ public class UIModalDialog : UIBaseScreen
     LayoutSizeLimit layoutSizeLimit;
 
     public const string defaultId = "modal_dialog";
-    public const string defaultPosiveTextId = "ui_accept";
+    public const string defaultPositiveTextId = "ui_accept";
     public const string defaultNegativeTextId = "ui_cancel";
 
     private Action acceptCallback;
@@ -62,12 +62,12 @@ public class UIModalDialog : UIBaseScreen
         }
     }
 
-    public virtual void Show(string text, Action acceptCallback = null, Action cancelCallback = null, Action neutralCallback = null, string positiveTextId = defaultPosiveTextId, string negativeTextId = defaultNegativeTextId, string neutralTextId = null)
+    public virtual void Show(string text, Action acceptCallback = null, Action cancelCallback = null, Action neutralCallback = null, string positiveTextId = defaultPositiveTextId, string negativeTextId = defaultNegativeTextId, string neutralTextId = null)
     {
         Show(null, text, acceptCallback, cancelCallback, neutralCallback, positiveTextId, negativeTextId, neutralTextId);
     }
 
-    public void Show(string title, string text, Action acceptCallback = null, Action cancelCallback = null, Action neutralCallback = null, string positiveTextId = defaultPosiveTextId, string negativeTextId = defaultNegativeTextId, string neutralTextId = null)
+    public void Show(string title, string text, Action acceptCallback = null, Action cancelCallback = null, Action neutralCallback = null, string positiveTextId = defaultPositiveTextId, string negativeTextId = defaultNegativeTextId, string neutralTextId = null)
     {
         var hasTitle = !string.IsNullOrEmpty(title);
 
