@@ -439,8 +439,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		var phase = caseData.GetPhase(phaseId);
 		// Stored hint ids are parsed back to int and handed to the phase definition, which chooses
 		// the HintData objects that are returned.
-		var hints = phase.GetHints(userHints.Select(h => int.Parse(h.Id)));
-		return hints;
+		return phase.GetHints(userHints.Select(h => int.Parse(h.Id)));
 	}
 
 	/// <summary>
@@ -725,8 +724,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		string[] ids = SplitInteractiveObjectId(entityData);
 		
 		var scene = ResolveScene(scenes, entityData);
-		var interactiveObject = scene.InteractiveObjects.FirstOrDefault(i => i.Id.ToString().Equals(ids[2]) && i.Target.ToString().Equals(ids[3]));
-		return interactiveObject;
+		return scene.InteractiveObjects.FirstOrDefault(i => i.Id.ToString().Equals(ids[2]) && i.Target.ToString().Equals(ids[3]));
 	}
 
 	private SceneData ResolveScene(CaseData caseData, UserEntityData entityData)
@@ -854,14 +852,13 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		var phaseData = caseData.PhaseThree;
 		// Select is lazy, so the ids are split, parsed and mapped each time the result is
 		// enumerated, and the result reflects the stored list at that moment.
-		var unlockedLocations = locations.Select(entityData =>
+		return locations.Select(entityData =>
 		                         {
 			var ids = SplitLocationId(entityData);
 			var cityId = ids[0];
 			var locationId = int.Parse(ids[1]);
 			return phaseData.GetLocation(cityId, locationId);
 		});
-		return unlockedLocations;
 	}
 	
 	public void RemoveLocations(int caseId)
@@ -896,8 +893,7 @@ public class UserDataManager : DataLoader<UserDataManager, UserData>
 		string[] ids = SplitLocationId(entityData);
 
 		var city = ResolveCity(cities, entityData);
-		var location = city.Locations.FirstOrDefault(i => i.Id.ToString().Equals(ids[1]));
-		return location;
+		return city.Locations.FirstOrDefault(i => i.Id.ToString().Equals(ids[1]));
 	}
 
 	private CityData ResolveCity(CaseData caseData, UserEntityData entityData)
