@@ -89,18 +89,18 @@ public class StretchImage : Stretch
         }
 
         Vector3 size;
-        float imageWidth, imageHeight;
-        GetData(out size, out imageWidth, out imageHeight);
+        float targetRatio, screenRatio;
+        GetData(out size, out targetRatio, out screenRatio);
 
         switch (scale)
         {
             case ScaleMode.ScaleToFit:
-                if (imageHeight > imageWidth)
+                if (screenRatio > targetRatio)
                 {
-                    size.x *= imageWidth / imageHeight;
+                    size.x *= targetRatio / screenRatio;
                 } else
                 {
-                    size.y *= imageHeight / imageWidth;
+                    size.y *= screenRatio / targetRatio;
                 }
                 break;
             
