@@ -20,7 +20,7 @@ public abstract partial class Stretch : MonoBehaviour
     {
         get
         {
-            return canvasScaler ? (float)canvasScaler.referenceResolution.y / Screen.height : 1;
+            return canvasScaler ? canvasScaler.referenceResolution.y / Screen.height : 1;
         }
     }
 

@@ -73,7 +73,7 @@ public class StretchImage : Stretch
 
     protected override bool CanStretch()
     {
-        return (bool)image.sprite;
+        return image.sprite;
     }
 
     protected override bool HasChanged()
