@@ -101,8 +101,7 @@ public class UIAnimatedWindow : UIWindow
     protected override void Start()
     {
      
-        var status = startsVisible;
-        if ( status )
+        if ( startsVisible )
         {
             switch ( startMode )
             {
@@ -118,8 +117,8 @@ public class UIAnimatedWindow : UIWindow
         }
         else
         {
-            var childWindows = GetComponentsInChildren<UIWindow>().Where( w => w != this ).Count();
-            if ( childWindows > 0 )
+            var childWindowCount = GetComponentsInChildren<UIWindow>().Where( w => w != this ).Count();
+            if ( childWindowCount > 0 )
                 StartCoroutine( WaitChildWindows() );
             else
                 Hide(0, 0);
