@@ -112,25 +112,25 @@ public static class UIAnimatedWindowExtensions
         #endregion
 
         #region Scale
-        var sourceScale_ = source.GetEffect<UIWindowScaleEffect>();
-        var destinationScale_ = destination.GetEffect<UIWindowScaleEffect>();
+        var sourceScaleEffect = source.GetEffect<UIWindowScaleEffect>();
+        var destinationScaleEffect = destination.GetEffect<UIWindowScaleEffect>();
 
-        if ( !sourceScale_ || !destinationScale_ )
+        if ( !sourceScaleEffect || !destinationScaleEffect )
         {
             Debug.LogError( "Both source and destination must have a '" + typeof( UIWindowScaleEffect ) + "' attached" );
             return;
         }
 
-        sourceScale_.enabled = destinationScale_.enabled = true;
+        sourceScaleEffect.enabled = destinationScaleEffect.enabled = true;
 
-        sourceScale_.Delay = 0.0f;
-        sourceScale_.Length = 0.25f;
-        sourceScale_.From = sourceScale;
-        sourceScale_.To = 1.0f;
-        destinationScale_.Delay = 0.75f;
-        destinationScale_.Length = 1;
-        destinationScale_.From = sourceScale;
-        destinationScale_.To = 1.0f;
+        sourceScaleEffect.Delay = 0.0f;
+        sourceScaleEffect.Length = 0.25f;
+        sourceScaleEffect.From = sourceScale;
+        sourceScaleEffect.To = 1.0f;
+        destinationScaleEffect.Delay = 0.75f;
+        destinationScaleEffect.Length = 1;
+        destinationScaleEffect.From = sourceScale;
+        destinationScaleEffect.To = 1.0f;
         #endregion
 
         #region Fade
