@@ -27,11 +27,11 @@ public abstract class UIWindowEffect : MonoBehaviour
 
     #region PROPERTIES
 
-    protected float ComputedDelay { get { return window.Delay + (window.AnimTime - AnimTimeWithDelay); } }
+    protected float ComputedDelay { get { return window.Delay + (window.AnimTime - AnimTimeAfterDelay); } }
 
-    private float AnimTimeWithDelay { get { return window.AnimTime * (1f - delay); } }
+    private float AnimTimeAfterDelay { get { return window.AnimTime * (1f - delay); } }
 
-    protected float ComputedAnimTime { get { return AnimTimeWithDelay * length; } }
+    protected float ComputedAnimTime { get { return AnimTimeAfterDelay * length; } }
 
     public float Delay { get { return delay; } set { delay = Mathf.Clamp01(value); } }
     public float Length { get { return length; } set { length = Mathf.Clamp01(value); } }
