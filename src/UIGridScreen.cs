@@ -42,7 +42,7 @@ public abstract class UIGridScreen<T, U> : UIBaseScreen where T : MonoBehaviour 
 
     protected void Load()
     {
-        int lItem = 0;
+        int lItemCount = 0;
         int lRow = 0;
 
         foreach (U data in this.randomize ? this.Data.Randomize() : this.Data)
@@ -57,9 +57,9 @@ public abstract class UIGridScreen<T, U> : UIBaseScreen where T : MonoBehaviour 
             lPooledItem.transform.SetParent(lRowTransform, false);
             lPooledItem.transform.SetAsLastSibling();
 
-            lItem++;
+            lItemCount++;
 
-            if (lItem % this.itemsPerRow == 0)
+            if (lItemCount % this.itemsPerRow == 0)
             {
                 lRow++;
             }
