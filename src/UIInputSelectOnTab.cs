@@ -48,11 +48,11 @@ public class UIInputSelectOnTab : MonoBehaviour
     {
         if(inputField.isFocused && Input.GetKeyDown(keyCode))
         {
-            Select();
+            SelectNext();
         }
     }
 
-    private void Select()
+    private void SelectNext()
     {
         var activeInputs = ActiveInputs;
         bool selected;
