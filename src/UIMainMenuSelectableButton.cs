@@ -37,7 +37,7 @@ public class UIMainMenuSelectableButton : MonoBehaviour
                 {
                     Controller<InterfaceManager>.GetInstance().GetScreen<UIVideo>().MediaPlayer.VideoController.OnVideoEnded += OnVideoEnded;
                     Controller<InterfaceManager>.GetInstance().GetScreen<UIVideo>().MediaPlayer.SetVisibility(UIVideoBaseItem.ItemType.Skip, true);
-                    Controller<InterfaceManager>.GetInstance().GetScreen<UIVideo>().Show(Controller<AppLogic>.GetInstance().Data.GetVideo("trailer"));
+                    Controller<InterfaceManager>.GetInstance().GetScreen<UIVideo>().Show(Controller<AppLogic>.GetInstance().Data.GetVideo(Data.trailerVideoId));
 
                     Controller<InterfaceManager>.GetInstance().GetScreen<UIIntro>().Show();
                 }
